@@ -1,0 +1,38 @@
+using System.Runtime.Serialization;
+using Braranex.SDK.Extensions;
+using Braranex.SDK.CommonsUtils;
+using Braranex.SDK.Encrypting;
+
+
+namespace Braranex.Aves.RemoteTasks.DTOs.Requests
+{
+    [DataContract]
+    public class ClientTaskExecutionStatusUpdateDTO
+    {
+        [DataMember]
+        public string AuthorizationToken { get; set; }
+
+        [DataMember]
+        public string TaskID { get; set; }
+
+        [DataMember]
+        public TaskExecutionStatus Status { get; set; }
+
+        [DataMember]
+        public string ServiceMessage { get; set; }
+
+
+
+        public ClientTaskExecutionStatusUpdateDTO()
+		{ 
+		}
+
+        public ClientTaskExecutionStatusUpdateDTO(string authorizationToken, string taskID, TaskExecutionStatus status, string serviceMessage)
+        {
+            this.AuthorizationToken = authorizationToken;
+            this.TaskID = taskID;
+            this.Status = status;
+            this.ServiceMessage = serviceMessage;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1;
+using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1.Contracts;
+using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1.Messages.Responses;
+using System.Runtime.Serialization;
+using System.ServiceModel;
+
+namespace Braranex.Aves.RemoteTasks.LegacyTools.DTOs.Requests
+{
+	[DataContract]
+	public class DeleteArchiveRequestDTO : IRequestDTO
+	{
+		[DataMember]
+		public string AvesVersion { get; set; }
+
+		[DataMember]
+		public bool RequestComesFromAbal { get; set; }
+
+		[DataMember]
+		public bool ExecOnTerminalServerClient { get; set; }
+
+		[DataMember]
+		public string BaseArchiviationPath { get; set; }
+
+		[DataMember]
+		public string SubFolderName { get; set; }
+
+		[DataMember]
+		public string ArchiveName { get; set; }
+	}
+}

@@ -1,0 +1,21 @@
+using System.Runtime.Serialization;
+using System.ServiceModel;
+using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1;
+using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1.Contracts;
+using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1.Messages.Responses;
+
+namespace Braranex.Aves.RemoteTasks.LegacyTools.DTOs.Requests
+{
+	[DataContract]
+	public class NavigateToRequestDTO : IRequestDTO
+	{
+		[DataMember]
+		public bool RequestComesFromAbal { get; set; }
+
+		[DataMember]
+		public bool ExecOnTerminalServerClient { get; set; }
+
+		[DataMember]
+		public string PathToNavigate { get; set; }
+	}
+}

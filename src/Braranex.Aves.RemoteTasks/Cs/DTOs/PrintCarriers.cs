@@ -1,0 +1,7 @@
+namespace Braranex.Aves.RemoteTasks.DTOs
+{
+    public enum PrintCarriers
+    {
+        Auto = 0
+    }
+}

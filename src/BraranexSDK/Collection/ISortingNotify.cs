@@ -1,0 +1,9 @@
+using System;
+
+namespace Braranex.SDK.Collections
+{
+    public interface ISortingNotify
+    {
+        event EventHandler<SortingRequestEventArgs> SortingRequest;
+    }
+}

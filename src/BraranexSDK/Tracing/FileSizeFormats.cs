@@ -1,0 +1,28 @@
+namespace Braranex.SDK.Tracing
+{
+	/// <summary>
+	/// Representa o formato de tamanho de arquivos a ser utilizado pela ferramenta de trace.
+	/// </summary>
+	public enum FileSizeFormats
+	{
+		/// <summary>
+		/// Define que os tamanhos de arquivo serão dados em Bytes.
+		/// </summary>
+		B,
+
+		/// <summary>
+		/// Define que os tamanhos de arquivos serão dados em KiloBytes.
+		/// </summary>
+		Kb,
+
+		/// <summary>
+		/// Define que os tamanhos de arquivo serão dados em MegaBytes.
+		/// </summary>
+		Mb,
+
+		/// <summary>
+		/// Define que os tamanhos de arquivo serão dados em GigaBytes.
+		/// </summary>
+		Gb
+	}
+}

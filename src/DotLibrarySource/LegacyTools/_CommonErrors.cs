@@ -1,0 +1,11 @@
+using System;
+
+namespace Braranex.Aves.RemoteTasks.LegacyTools
+{
+    public class LegacyToolInputFileNotFoundException: Exception
+    {
+        public LegacyToolInputFileNotFoundException()
+        {
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Runtime.Serialization;
+
+namespace Braranex.Aves.RemoteTasks.DTOs.Results
+{
+    [DataContract]
+    public class ResultHeaderDTO
+    {
+        [DataMember]
+        public ResultCodes ResultCode { get; set; }
+        
+        [DataMember]
+        public string ResultMessage { get; set; }
+
+        public ResultHeaderDTO()
+        {
+           
+        }
+
+        public ResultHeaderDTO(ResultCodes resultCode, string resultMessage)
+        {
+            ResultCode = resultCode;
+            ResultMessage = resultMessage;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.Runtime.Serialization;
+
+namespace Braranex.Aves.RemoteTasks.LegacyTools.DTOs.Requests
+{
+    [DataContract]
+    public class ArchiviationRequestDTO : IRequestDTO
+    {
+        [DataMember]
+        public string AvesVersion { get; set; }
+
+        [DataMember]
+        public bool RequestComesFromAbal { get; set; }
+
+        [DataMember]
+        public bool ExecOnTerminalServerClient { get; set; }
+
+        [DataMember]
+        public string BaseArchiviationPath { get; set; }
+
+        [DataMember]
+        public string SubFolderName { get; set; }
+
+        [DataMember]
+        public string ArchiveName { get; set; }
+
+        [DataMember]
+        public string FilePathToArchive { get; set; }
+
+        [DataMember]
+        public string TextFileContentToArchive { get; set; }
+
+        public ArchiviationRequestDTO()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Braranex.SDK.Collections
+{
+    public interface IReadOnlyCollection<out T> : IEnumerable<T>
+    {
+        int Count { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Braranex.SDK.Collections
+{
+    public interface IMultipleOrder
+    {
+        bool MultipleOrder { get; set; }
+    }
+}

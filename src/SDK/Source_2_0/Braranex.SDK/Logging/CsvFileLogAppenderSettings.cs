@@ -1,0 +1,129 @@
+using System;
+using Braranex.SDK.CommonsUtils;
+
+namespace Braranex.SDK.Logging
+{
+	[Serializable]
+	public class CsvFileLogAppenderSettings : ILogAppenderSettings, ICloneable
+	{
+		internal const string DEFAULT__TRACE_DATE_FORMAT = "yyyy\\-MM\\-dd";
+		internal const string DEFAULT__TRACE_TIME_FORMAT = "HH\\:mm\\:ss\\.fff";
+		internal const string DEFAULT__MAXIMUM_FILE_SIZE = "50Mb";
+		internal const int DEFAULT__MAXIMUM_FILE_SIZE_IN_BYTES = 52428800;    //50Mb
+		internal const string FIELD_SEPARATOR_REPLACEMENTSTRING = " ";
+
+		protected string _FileNameWithoutExtension = null;
+		protected string _FileExtension = null;
+
+		public static CsvFileLogAppenderSettings GetNew(string baseLogsDirectoryPath, string formattedFileName)
+		{
+			return new CsvFileLogAppenderSettings(baseLogsDirectoryPath, null, formattedFileName);
+		}
+
+		public static CsvFileLogAppenderSettings GetNew(string baseLogsDirectoryPath, string logFormattedSubFolderPath, string formattedFileName)
+		{
+			return new CsvFileLogAppenderSettings(baseLogsDirectoryPath, logFormattedSubFolderPath, formattedFileName);
+		}
+
+		protected string _BaseLogsDirectoryPath = string.Empty;
+		protected string _FormattedLogsSubFolderPath = string.Empty;
+		protected string _FormattedFileName = string.Empty;
+		protected string _MaximumFileSize = DEFAULT__MAXIMUM_FILE_SIZE;
+		protected long _MaximumFileSizeInBytes = DEFAULT__MAXIMUM_FILE_SIZE_IN_BYTES;
+		protected string _LogDateFormat = DEFAULT__TRACE_DATE_FORMAT;
+		protected string _LogTimeFormat = DEFAULT__TRACE_TIME_FORMAT;
+
+		protected CsvFileLogAppenderSettings(string baseLogsDirectoryPath, string formattedLogsSubFolderPath, string formattedFileName)
+		{
+			if (StringExtensions.IsEmpty(baseLogsDirectoryPath))
+			{ throw new ArgumentException("The parameter 'baseLogsDirectoryPath' cannot be empty"); }
+			if (StringExtensions.IsEmpty(formattedFileName))
+			{ throw new ArgumentException("The parameter 'formattedFileName' cannot be empty"); }
+
+			_BaseLogsDirectoryPath = baseLogsDirectoryPath;
+			_FormattedLogsSubFolderPath = formattedLogsSubFolderPath.NotNull();
+			_FormattedFileName = formattedFileName.NotNull();
+			this.WriteLID = false;
+			this.WriteDate = true;
+			this.WriteTime = true;
+			this.WriteSeverity = true;
+			this.WriteContext = true;
+			this.WriteUsername = false;
+			this.WriteHostname = false;
+
+			int pos = formattedFileName.LastIndexOf('.');
+			if (pos > 0)
+			{
+				_FileExtension = StringExtensions.RightPart(formattedFileName, formattedFileName.Length - pos);
+				_FileNameWithoutExtension = formattedFileName.Substring(0, pos);
+			}
+			else
+			{
+				_FileExtension = string.Empty;
+				_FileNameWithoutExtension = formattedFileName;
+			}
+		}
+
+		#region properties
+
+		public string BaseLogsDirectoryPath
+		{ get { return _BaseLogsDirectoryPath; } }
+
+		public string FormattedLogsSubFolderPath
+		{ get { return _FormattedLogsSubFolderPath; } }
+
+		public string FormattedFileName
+		{ get { return _FormattedFileName; } }
+
+		public string FileNameWithoutExtension
+		{ get { return _FileNameWithoutExtension; } }
+
+		public string FileExtension
+		{ get { return _FileExtension; } }
+
+		public string LogDateFormat
+		{
+			get { return _LogDateFormat; }
+			set { _LogDateFormat = value; }
+		}
+
+		public string LogTimeFormat
+		{
+			get { return _LogTimeFormat; }
+			set { _LogTimeFormat = value; }
+		}
+
+		public string ReplacementStringWhenEqualToFieldsSeparator { get; set; }
+		public bool WriteLID { get; set; }
+		public bool WriteDate { get; set; }
+		public bool WriteTime { get; set; }
+		public bool WriteSeverity { get; set; }
+		public bool WriteContext { get; set; }
+		public bool WriteUsername { get; set; }
+		public bool WriteHostname { get; set; }
+
+		public string MaximumFileSize
+		{
+			get
+			{ return _MaximumFileSize; }
+			set
+			{
+				_MaximumFileSizeInBytes = (long)FilesUtils.GetFileSizeInBytes(value);
+				_MaximumFileSize = value.Trim();
+			}
+		}
+
+		public long MaximumFileSizeInBytes
+		{ get { return _MaximumFileSizeInBytes; } }
+
+		#endregion
+
+		#region methods
+
+		public object Clone()
+		{ return ObjectsUtils.CloneObject<CsvFileLogAppenderSettings>(this); }
+
+		#endregion
+
+	}
+}
