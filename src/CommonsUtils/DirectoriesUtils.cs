@@ -210,7 +210,7 @@ namespace Braranex.SDK.CommonsUtils
                 DirectoryInfo d = new DirectoryInfo(directoryPath);
                 FileInfo[] files = d.GetFiles();
                 
-                files.ForEach(f => FilesUtils.TryToDelete(f.FullName, force));
+                Array.ForEach(files, f => FilesUtils.TryToDelete(f.FullName, force));
 
                 if (recoursive) {
                     DirectoryInfo[] subDirs = d.GetDirectories();

@@ -2,7 +2,6 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Braranex.SDK.CommonsUtils;
-using Braranex.Aves.RemoteTasks.LegacyTools.Logging;
 using Braranex.SDK.Logging;
 
 namespace Braranex.Aves.RemoteTasks.LegacyTools

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Braranex.SDK;
-using Braranex.SDK.Extensions;
 
 namespace Braranex.Aves.RemoteTasks.LegacyTools.VisualizzaDoc
 {

@@ -1,13 +1,10 @@
-using Braranex.Aves.RemoteTasks.LegacyTools.Languages;
-using Braranex.Aves.RemoteTasks.LegacyTools.Properties;
+using Braranex.Aves.RemoteTasks.LegacyTools.Stampa.Properties;
 using Braranex.Aves.RemoteTasks.LegacyTools.Utils;
 using Braranex.SDK;
 using Braranex.SDK.CommonsUtils;
-using Braranex.Aves.RemoteTasks.LegacyTools.Logging;
 using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1;
 using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1.Contracts;
 using System.ServiceModel;
-using Braranex.SDK.Extensions;
 using Braranex.Aves.RemoteTasks.LegacyTools.DTOs.Requests;
 using Braranex.SDK.AvesUtils;
 

@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Braranex.Aves.RemoteTasks.LegacyTools.Languages;
-using Braranex.Aves.RemoteTasks.LegacyTools.Properties;
+using Braranex.Aves.RemoteTasks.LegacyTools.Stampa.Properties;
 using Braranex.Aves.RemoteTasks.LegacyTools.Utils;
 using Braranex.SDK;
 using Braranex.SDK.CommonsUtils;
-using Braranex.SDK.Extensions;
-using Braranex.Aves.RemoteTasks.LegacyTools.Logging;
-using Braranex.SDK.Other;
 using System.ServiceModel;
 using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1;
 using System.Threading;

@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
-using Braranex.Aves.RemoteTasks.LegacyTools.Properties;
+using Braranex.Aves.RemoteTasks.LegacyTools.Stampa.Properties;
 using Braranex.Aves.RemoteTasks.LegacyTools.Utils;
-using Braranex.SDK.Extensions;
-using Braranex.Aves.RemoteTasks.LegacyTools.Languages;
 using System.Diagnostics;
 
 

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Braranex.SDK.Extensions;
 using Braranex.SDK.CommonsUtils;
 
 namespace Braranex.Aves.RemoteTasks.DTOs

@@ -98,6 +98,14 @@ namespace Braranex.SDK.Net.WCF
         /// <summary>
         /// 
         /// </summary>
+        public static NetTcpBinding GetTcpBinding(bool streamed)
+        {
+            return GetTcpBinding(streamed, null);
+        }
+
+        /// <summary>
+        /// 
+        /// </summary>
         public static NetTcpBinding GetTcpBinding(bool streamed, NetTcpSecurity customSecurity)
         {
             NetTcpBinding someBinding = new NetTcpBinding();

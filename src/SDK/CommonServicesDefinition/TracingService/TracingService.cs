@@ -5,8 +5,6 @@ using System.Reflection;
 using System.Xml;
 using System.Xml.Linq;
 using Braranex.SDK.CommonsUtils;
-using Braranex.SDK.Exceptions;
-using Braranex.SDK.ISO8601;
 
 namespace Braranex.SDK.Tracing
 {

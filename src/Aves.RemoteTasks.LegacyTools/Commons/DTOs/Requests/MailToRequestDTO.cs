@@ -1,6 +1,5 @@
 using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1;
 using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1.Contracts;
-using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1.Messages.Responses;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.ServiceModel;

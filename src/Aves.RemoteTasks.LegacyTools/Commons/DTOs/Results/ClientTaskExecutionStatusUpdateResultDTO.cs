@@ -1,7 +1,5 @@
 using System.Runtime.Serialization;
-using Braranex.SDK.Extensions;
 using Braranex.SDK.CommonsUtils;
-using Braranex.SDK.Encrypting;
 
 
 namespace Braranex.Aves.RemoteTasks.DTOs.Results

@@ -2,7 +2,6 @@ using System.Runtime.Serialization;
 using System.ServiceModel;
 using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1;
 using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1.Contracts;
-using Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1.Messages.Responses;
 
 namespace Braranex.Aves.RemoteTasks.LegacyTools.DTOs.Requests
 {

@@ -299,6 +299,14 @@ namespace Braranex.SDK.CommonsUtils
 			}
 		}
 
+		/// <summary>
+		/// Indica se il tipo è un <see cref="Nullable{T}"/> chiuso
+		/// </summary>
+		public static bool IsNullable(this Type t)
+		{
+			return t.IsGenericType && !t.IsGenericTypeDefinition && t.GetGenericTypeDefinition() == typeof(Nullable<>);
+		}
+
 		private static bool typeIsDirectlyCopiable(Type t, Type[] customCopiableTypes)
 		{
 			//controllo se il tipo è nullabile e controllo se il tipo base in nullable è copiabile direttamente....
