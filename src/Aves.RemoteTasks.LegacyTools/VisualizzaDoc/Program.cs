@@ -127,7 +127,7 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.VisualizzaDoc
                 }
 
                 //Controllo di validita di CallerParent (Aves o Abal ?)
-                if (!parentProcessInfo.ProcessIsAvailable)
+                if (parentProcessInfo == null || !parentProcessInfo.ProcessIsAvailable)
                 {
 					ExecOperationInCompatibilityMode();
                     return;
@@ -214,7 +214,7 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.VisualizzaDoc
 				debugInfoBuilder.AppendFormat("ConsoleMode: {0}", appParams.ConsoleMode.ToString()).AppendLine();
 				debugInfoBuilder.AppendFormat("ExecOnTerminalClient: {0}", appParams.ExecOnTerminalClient.ToString()).AppendLine();
                 debugInfoBuilder.AppendFormat("InputFilePath: {0}", appParams.OriginalInputFilePath.NotNull().ToString()).AppendLine();
-                debugInfoBuilder.AppendFormat("ParentProcessID: {0}", appParams.ParentProcessID.ToString());								
+                debugInfoBuilder.AppendFormat("ParentProcessID: {0}", appParams.ParentProcessID.ToString()).AppendLine();								
 				debugInfoBuilder.AppendFormat("RequestComesFromAbal: {0}", RequestComesFromAbal.ToString());
                 BasicMyApp.Logs.AppendDebug(debugInfoBuilder.ToString());
 

@@ -12,7 +12,7 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.Utils
                 PathsUtils.CombineWinPath(progDirPath, "ArchiviaDoc.Engine.exe");
 
             ProcessStartInfo psInfo = new ProcessStartInfo(executableFilePath,
-                                                           string.Join(" ", args));
+                                                           JoinArguments(args));
 
             Process aDocProcess = Process.Start(psInfo);
 
@@ -25,7 +25,7 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.Utils
                 PathsUtils.CombineWinPath(progDirPath, "VisualizzaDoc.Engine.exe");
 
             ProcessStartInfo psInfo = new ProcessStartInfo(executableFilePath,
-                                                           string.Join(" ", args));
+                                                           JoinArguments(args));
 
             Process aDocProcess = Process.Start(psInfo);
 
@@ -38,7 +38,7 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.Utils
                 PathsUtils.CombineWinPath(progDirPath, "Stampa.Engine.exe");
 
             ProcessStartInfo psInfo = new ProcessStartInfo(executableFilePath,
-                                                           string.Join(" ", args));
+                                                           JoinArguments(args));
 
             Process aDocProcess = Process.Start(psInfo);
 
@@ -51,11 +51,17 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.Utils
                 PathsUtils.CombineWinPath(progDirPath, "Naviga.Engine.exe");
 
             ProcessStartInfo psInfo = new ProcessStartInfo(executableFilePath,
-                                                           string.Join(" ", args));
+                                                           JoinArguments(args));
 
             Process aDocProcess = Process.Start(psInfo);
 
             aDocProcess.WaitForExit(60000); // 1 Minute timeout...
+        }
+
+        // Joins the arguments of a command line, quoting those that hold a space
+        private static string JoinArguments(string[] args)
+        {
+            return string.Join(" ", args.Select(a => a.IndexOfAny(new[] { ' ', '\t' }) >= 0 ? "\"" + a + "\"" : a));
         }
     }
 }
