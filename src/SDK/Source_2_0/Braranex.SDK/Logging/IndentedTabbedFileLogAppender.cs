@@ -217,6 +217,12 @@ namespace Braranex.SDK.Logging
 			{ sb.Append("[TIME]\t"); }
 			if (_Settings.WriteSeverity)
 			{ sb.Append("[SEVERITY]\t"); }
+			if (_Settings.WriteUsername)
+			{ sb.Append("[USERNAME]\t"); }
+			if (_Settings.WriteHostname)
+			{ sb.Append("[HOSTNAME]\t"); }
+			if (!_Settings.AppUser.IsEmpty())
+			{ sb.Append("[APPUSER]\t"); }
 			sb.Append("[MESSAGE]");
 
 			return sb.ToString();

@@ -708,7 +708,7 @@ namespace Braranex.SDK.Logging.Legacy
 
             }
 
-            return PathsUtils.CombineWinPath(new string[] { this._Settings.LogDirPath, fileName });
+            return Path.GetFullPath(PathsUtils.CombineWinPath(new string[] { this._Settings.LogDirPath, fileName }));
 
         }
         protected void InitializeCurrentFile()
