@@ -518,7 +518,7 @@ namespace Braranex.SDK.Tracing
                 root.Add(elapsedNode);
 
 
-            if (trace.AttachedDataContext != AttachedDataContexts.None)
+            if (trace.AttachedDataContext != TraceAttachedDataContexts.None)
                 root.Add(new XElement("AttachedDataContext", getXmlEnumAttributeValue(trace.AttachedDataContext)));
             if (trace.AttachedData != null)
                 root.Add(new XElement("AttachedData", new XCData(trace.AttachedData)));
