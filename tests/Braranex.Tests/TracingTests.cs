@@ -205,13 +205,13 @@ namespace Braranex.Tests
 			string oldOther = Path.Combine(newDir, "c.txt");
 			foreach (string f in new[] { oldFile, newFile, oldOther })
 				File.WriteAllText(f, "x");
-			File.SetLastWriteTime(oldFile, DateTime.Now.AddHours(-3));
+			File.SetLastWriteTime(oldFile, DateTime.Now.AddHours(-8));
 			File.SetLastWriteTime(newFile, DateTime.Now.AddHours(-1));
-			File.SetLastWriteTime(oldOther, DateTime.Now.AddHours(-3));
+			File.SetLastWriteTime(oldOther, DateTime.Now.AddHours(-8));
 
 			TracingServiceSettings settings = ServiceSettings();
 			settings.TracesFilesLifeLengthUnit = TracingService.TracesExpirationUnits.Hours;
-			settings.TracesExpirationTime = 2;
+			settings.TracesExpirationTime = 4;
 			settings.CleanModality = CleanModalities.Never;
 			ITracingService svc = NewService(settings, new XmlFilesTracingAppenderSettings(_BaseDir, "", "app", "trace.xml"));
 
