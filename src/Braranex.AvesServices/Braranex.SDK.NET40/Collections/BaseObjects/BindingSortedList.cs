@@ -90,6 +90,7 @@ namespace Braranex.SDK.Collections
             _sortDirection = direction;
             _sortProperty = prop;
             _isSorted = true;
+            ResetBindings();
         }
 
         /// <summary>
@@ -117,7 +118,9 @@ namespace Braranex.SDK.Collections
         protected override void RemoveSortCore()
         {
             _comparer.Properties.Clear();
+            _sortProperty = null;
             _isSorted = false;
+            ResetBindings();
         }
 
         /// <summary>
@@ -126,6 +129,30 @@ namespace Braranex.SDK.Collections
         protected override bool SupportsSortingCore
         {
             get { return typeof(List<T>).IsAssignableFrom(Items.GetType()); }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether the list is sorted.
+        /// </summary>
+        protected override bool IsSortedCore
+        {
+            get { return _isSorted; }
+        }
+
+        /// <summary>
+        /// Gets the property the list is sorted on.
+        /// </summary>
+        protected override PropertyDescriptor SortPropertyCore
+        {
+            get { return _sortProperty; }
+        }
+
+        /// <summary>
+        /// Gets the direction the list is sorted in.
+        /// </summary>
+        protected override ListSortDirection SortDirectionCore
+        {
+            get { return _sortDirection; }
         }
 
         /// <summary>

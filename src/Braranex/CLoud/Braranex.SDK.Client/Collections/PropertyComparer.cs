@@ -27,7 +27,7 @@ namespace Braranex.SDK.Collections
         }
     }
 
-    public class PropertyComparer<T> : IBindingComparer<T>
+    public class PropertyComparer<T> : IBindingComparer<T>, System.Collections.IComparer
     {
         
         protected IList<PropertyCompareInfo> _properties;
