@@ -189,24 +189,14 @@ namespace Braranex.SDK.Security
                 cryptStream = new CryptoStream(decryptedStream, algorithm.CreateDecryptor(keyArray, IV), CryptoStreamMode.Read);
 
                 //Read in the decrypted source
-                cryptStream.Read(OriginalValue, 0, OriginalValue.Length);
+                n = cryptStream.Read(OriginalValue, 0, OriginalValue.Length);
 
 
                 decryptedStream.Close();
                 cryptStream.Close();
 
 
-                StringBuilder stringBuilder = new StringBuilder();
-
-                for (n = 0; n <= OriginalValue.GetLength(0) - 1; n++)
-                {
-                    if (OriginalValue[n] > 0)
-                    {
-                        stringBuilder.Append(Convert.ToChar(OriginalValue[n]));
-                    }
-                }
-
-                return stringBuilder.ToString();
+                return Encoding.UTF8.GetString(OriginalValue, 0, n);
             }
             finally
             {

@@ -38,6 +38,7 @@ namespace Braranex.SDK.Security.Authentication
             _getCredentials = getCredentials;
             this.tokenCleaner = new Timer(60 * 1 * 1000);
             this.tokenCleaner.Elapsed += new ElapsedEventHandler(tokenCleaner_Elapsed);
+            this.tokenCleaner.Start();
         }
 
         //Messo qui x star più affini alla classe Security
