@@ -90,8 +90,8 @@ namespace Braranex.SDK.CommonsUtils
 
             foreach (FileInfo file in files)
             {
-                file.CopyTo(PathsUtils.CombineWinPath(destinationDirectory.FullName ,file.Name), overwrite);
-                if (resetFilesAttributes) file.Attributes = FileAttributes.Normal;
+                FileInfo copiedFile = file.CopyTo(PathsUtils.CombineWinPath(destinationDirectory.FullName ,file.Name), overwrite);
+                if (resetFilesAttributes) copiedFile.Attributes = FileAttributes.Normal;
             }
 
             if (recoursive == true)

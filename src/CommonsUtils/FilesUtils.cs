@@ -482,7 +482,7 @@ namespace Braranex.SDK.CommonsUtils
 
             s.CopyTo(sD.FullName, overwrite);
 
-            if (attribMask.IsEmpty() == false) {
+            if (attribMask.IsEmpty() == false || resetAttribs) {
                 SetAttributes(sD.FullName, attribMask, resetAttribs);
             }
 
@@ -644,7 +644,7 @@ namespace Braranex.SDK.CommonsUtils
             }
             if (bom[0] == 0 && bom[1] == 0 && bom[2] == 0xfe && bom[3] == 0xff)
             {
-                return Encoding.UTF32;
+                return new UTF32Encoding(true, true); //UTF-32BE
             }
             return Encoding.ASCII;
         }

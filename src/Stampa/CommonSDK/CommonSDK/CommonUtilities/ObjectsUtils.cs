@@ -434,7 +434,7 @@ namespace Braranex.SDK.CommonsUtils
 		/// <returns></returns>
 		public static string ConvertToXML(object obj, bool omitXmlDeclaration, Encoding textEncoding)
 		{
-			return ConvertToXML(obj, omitXmlDeclaration, false, Encoding.UTF8, false);
+			return ConvertToXML(obj, omitXmlDeclaration, false, textEncoding, false);
 		}
 
 		/// <summary>
@@ -444,7 +444,7 @@ namespace Braranex.SDK.CommonsUtils
 		/// <returns></returns>
 		public static string ConvertToXML(object obj, bool omitXmlDeclaration, bool omitRootAttributes, Encoding textEncoding)
 		{
-			return ConvertToXML(obj, omitXmlDeclaration, omitRootAttributes, Encoding.UTF8, false);
+			return ConvertToXML(obj, omitXmlDeclaration, omitRootAttributes, textEncoding, false);
 		}
 
 		/// <summary>
@@ -466,7 +466,7 @@ namespace Braranex.SDK.CommonsUtils
 				XmlWriterSettings settings = new XmlWriterSettings();
 				settings.IndentChars = "\t";
 				settings.Indent = true;
-				settings.Encoding = Encoding.UTF8;
+				settings.Encoding = textEncoding;
 				settings.OmitXmlDeclaration = omitXmlDeclaration;
 
 				XmlSerializerNamespaces serializerNamespaces = new XmlSerializerNamespaces();
@@ -481,7 +481,7 @@ namespace Braranex.SDK.CommonsUtils
 
 				using (MemoryStream ms = new MemoryStream())
 				{
-					using (StreamWriter streamWriter = new StreamWriter(ms, System.Text.Encoding.UTF8))
+					using (StreamWriter streamWriter = new StreamWriter(ms, textEncoding))
 					{
 						using (XmlWriter xmlWriter = XmlWriter.Create(streamWriter, settings))
 						{
@@ -490,7 +490,7 @@ namespace Braranex.SDK.CommonsUtils
 
 							ms.Position = 0;
 
-							using (StreamReader sr = new StreamReader(ms))
+							using (StreamReader sr = new StreamReader(ms, textEncoding))
 							{
 								returnValue = sr.ReadToEnd();
 							}
