@@ -19,7 +19,8 @@ namespace Braranex.SDK.Net.WCF
             if (proxy != null)
             {
                 binding.BypassProxyOnLocal = proxy.BypassProxyOnLocal;
-                binding.ProxyAddress = new Uri(proxy.ProxyAddress);
+                if (!proxy.ProxyAddress.IsEmpty())
+                    binding.ProxyAddress = new Uri(proxy.ProxyAddress);
                 binding.UseDefaultWebProxy = proxy.UseDefaultWebProxy;
             }
 
@@ -49,13 +50,15 @@ namespace Braranex.SDK.Net.WCF
             if (proxy != null)
             {
                 binding.BypassProxyOnLocal = proxy.BypassProxyOnLocal;
-                binding.ProxyAddress = new Uri(proxy.ProxyAddress);
+                if (!proxy.ProxyAddress.IsEmpty())
+                    binding.ProxyAddress = new Uri(proxy.ProxyAddress);
                 binding.UseDefaultWebProxy = proxy.UseDefaultWebProxy;
             }
 
             serviceUri = serviceUri.TrimEnd().TrimEnd('/');
 
             ChannelFactory<SERVICE_CONTRACT> factory = new ChannelFactory<SERVICE_CONTRACT>(binding, new EndpointAddress(serviceUri));
+            factory.Endpoint.Behaviors.Add(new System.ServiceModel.Description.WebHttpBehavior());
 
             if (proxy != null && proxy.Credentials != null)
             {
