@@ -29,13 +29,25 @@ namespace Braranex.Tests
 
 	public class WcfTests
 	{
-		internal static int FreePort()
+		/// <summary>Distinct free ports: all are held until each is known.</summary>
+		internal static int[] FreePorts(int count)
 		{
-			var listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			listener.Stop();
-			return port;
+			var listeners = new TcpListener[count];
+			var ports = new int[count];
+			for (int i = 0; i < count; i++)
+			{
+				listeners[i] = new TcpListener(IPAddress.Loopback, 0);
+				listeners[i].Start();
+				ports[i] = ((IPEndPoint)listeners[i].LocalEndpoint).Port;
+			}
+			foreach (var listener in listeners)
+				listener.Stop();
+			return ports;
+		}
+
+		static int FreePort()
+		{
+			return FreePorts(1)[0];
 		}
 
 		static string Call(IEchoService client, string text)
