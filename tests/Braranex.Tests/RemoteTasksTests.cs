@@ -17,8 +17,11 @@ using Xunit;
 
 namespace Braranex.Tests
 {
-	/// <summary>One ART stand-in, hosted in this process, for the whole class.</summary>
-	public class ArtServerFixture : IDisposable
+	/// <summary>
+	/// One ART stand-in, hosted in this process, for the whole class. Not closed: on Mono 6.8 closing a net.tcp host
+	/// may crash the process (its listener accepts again once stopped).
+	/// </summary>
+	public class ArtServerFixture
 	{
 		public readonly string Password = Guid.NewGuid().ToString("N");
 		public readonly ArtServer Server;
@@ -26,11 +29,6 @@ namespace Braranex.Tests
 		public ArtServerFixture()
 		{
 			Server = new ArtServer("aves", Password, WcfTests.FreePorts(4));
-		}
-
-		public void Dispose()
-		{
-			Server.Dispose();
 		}
 	}
 

@@ -140,9 +140,10 @@ namespace Braranex.Tests
 			svc.Trace("queued", null);
 			for (int i = 0; i < 60 && TraceFiles().Length == 0; i++)
 				Thread.Sleep(50);
+			Assert.Single(TraceFiles());
+			svc.Dispose(); // waits for the timer's flush that created the file
 
 			Assert.Equal("queued", (string)ReadTraces(TraceFiles().Single()).Single().Element("Message"));
-			svc.Dispose();
 		}
 
 		[Fact]

@@ -105,14 +105,11 @@ namespace Braranex.Tests
 		public void TcpService_IsCalledByTcpClient()
 		{
 			string uri = "net.tcp://127.0.0.1:" + FreePort() + "/Echo";
-			var host = ServiceHostFactory.GetNewAsTcpService<IEchoService>(typeof(EchoService), uri, "echo_tcp", false, false, true);
-			try
-			{
-				var client = ClientProxyFactory.CreateNewTcpClient<IEchoService>(uri + "/", BindingFactory.GetTcpBinding(), null);
+			// Not closed: on Mono 6.8 closing a net.tcp host may crash the process (its listener accepts again once stopped)
+			ServiceHostFactory.GetNewAsTcpService<IEchoService>(typeof(EchoService), uri, "echo_tcp", false, false, true);
+			var client = ClientProxyFactory.CreateNewTcpClient<IEchoService>(uri + "/", BindingFactory.GetTcpBinding(), null);
 
-				Assert.Equal("echo:tcp", Call(client, "tcp"));
-			}
-			finally { host.Abort(); }
+			Assert.Equal("echo:tcp", Call(client, "tcp"));
 		}
 
 		[Fact]
@@ -168,15 +165,12 @@ namespace Braranex.Tests
 		public void ServiceHost_WithDebugging_SendsTheExceptionDetail(bool enableDebugging)
 		{
 			string uri = "net.tcp://127.0.0.1:" + FreePort() + "/Echo";
-			var host = ServiceHostFactory.GetNewAsTcpService<IEchoService>(typeof(EchoService), uri, "echo_tcp", false, enableDebugging, true);
-			try
-			{
-				var client = ClientProxyFactory.CreateNewTcpClient<IEchoService>(uri, BindingFactory.GetTcpBinding(), null);
+			// Not closed, as in TcpService_IsCalledByTcpClient
+			ServiceHostFactory.GetNewAsTcpService<IEchoService>(typeof(EchoService), uri, "echo_tcp", false, enableDebugging, true);
+			var client = ClientProxyFactory.CreateNewTcpClient<IEchoService>(uri, BindingFactory.GetTcpBinding(), null);
 
-				var fault = Assert.ThrowsAny<FaultException>(() => Call(client, "fail"));
-				Assert.Equal(enableDebugging, fault.Message.Contains("echo failed"));
-			}
-			finally { host.Abort(); }
+			var fault = Assert.ThrowsAny<FaultException>(() => Call(client, "fail"));
+			Assert.Equal(enableDebugging, fault.Message.Contains("echo failed"));
 		}
 
 		[Fact]
