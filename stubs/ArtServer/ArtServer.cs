@@ -4,7 +4,6 @@
 // The "encrypted" credentials of a token request are compared as given with the ones the server is started with.
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.ServiceModel;
 using Braranex.Aves.RemoteTasks.DTOs;
 using Braranex.Aves.RemoteTasks.DTOs.Requests;
@@ -19,13 +18,12 @@ namespace Braranex.Stubs.ArtServer
     /// <summary>
     /// The running stand-in: its services reach it through Current
     /// </summary>
-    public class ArtServer : IDisposable
+    public class ArtServer
     {
         internal static ArtServer Current;
 
         internal readonly TokenAuthenticationService Tokens;
         internal readonly ConcurrentDictionary<string, ArtTask> Tasks = new ConcurrentDictionary<string, ArtTask>();
-        private readonly List<ServiceHost> _Hosts = new List<ServiceHost>();
 
         public string InternalServiceUri { get; private set; }
         public string InternalStreamingServiceUri { get; private set; }
@@ -46,14 +44,14 @@ namespace Braranex.Stubs.ArtServer
             Tokens = new TokenAuthenticationService(name => name == username ? new ArtCredentials { Username = username, Password = password } : null);
             Current = this;
 
-            _Hosts.Add(ServiceHostFactory.GetNewAsTcpService<IInternalRequestsServiceWithCallback>(typeof(InternalRequestsService),
-                InternalServiceUri, Constants.ServiceSuffix.V1.Endpoint.INTERNAL_SERVICE_ENDPOINT, false, true, true));
-            _Hosts.Add(ServiceHostFactory.GetNewAsTcpService<IInternalStreamingRequestsService>(typeof(InternalStreamingRequestsService),
-                InternalStreamingServiceUri, Constants.ServiceSuffix.V1.Endpoint.INTERNAL_STREAMED_SERVICE_ENDPOINT, true, true, true));
-            _Hosts.Add(ServiceHostFactory.GetNewAsTcpService<IExternalRequestsService>(typeof(ExternalRequestsService),
-                ExternalServiceUri, Constants.ServiceSuffix.V1.Endpoint.EXTERNAL_SERVICE_ENDPOINT, false, true, true));
-            _Hosts.Add(ServiceHostFactory.GetNewAsTcpService<IExternalStreamingRequestsService>(typeof(ExternalStreamingRequestsService),
-                ExternalStreamingServiceUri, Constants.ServiceSuffix.V1.Endpoint.EXTERNAL_STREAMED_SERVICE_ENDPOINT, true, true, true));
+            ServiceHostFactory.GetNewAsTcpService<IInternalRequestsServiceWithCallback>(typeof(InternalRequestsService),
+                InternalServiceUri, Constants.ServiceSuffix.V1.Endpoint.INTERNAL_SERVICE_ENDPOINT, false, true, true);
+            ServiceHostFactory.GetNewAsTcpService<IInternalStreamingRequestsService>(typeof(InternalStreamingRequestsService),
+                InternalStreamingServiceUri, Constants.ServiceSuffix.V1.Endpoint.INTERNAL_STREAMED_SERVICE_ENDPOINT, true, true, true);
+            ServiceHostFactory.GetNewAsTcpService<IExternalRequestsService>(typeof(ExternalRequestsService),
+                ExternalServiceUri, Constants.ServiceSuffix.V1.Endpoint.EXTERNAL_SERVICE_ENDPOINT, false, true, true);
+            ServiceHostFactory.GetNewAsTcpService<IExternalStreamingRequestsService>(typeof(ExternalStreamingRequestsService),
+                ExternalStreamingServiceUri, Constants.ServiceSuffix.V1.Endpoint.EXTERNAL_STREAMED_SERVICE_ENDPOINT, true, true, true);
         }
 
         private static string BaseUri(int port)
@@ -89,12 +87,6 @@ namespace Braranex.Stubs.ArtServer
             if (((ICommunicationObject)task.Callback).State == CommunicationState.Opened)
                 task.Callback.OnTaskExecutionStatusChanged(new OnTaskExecutionStatusChangedDTO(task.ID, request.Status, request.ServiceMessage));
             return new ClientTaskExecutionStatusUpdateResultDTO(ResultCodes.OK);
-        }
-
-        public void Dispose()
-        {
-            foreach (ServiceHost host in _Hosts)
-                host.Abort();
         }
     }
 
