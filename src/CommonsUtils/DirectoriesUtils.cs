@@ -117,7 +117,7 @@ namespace Braranex.SDK.CommonsUtils
                 return false;
             }
 
-            char[] invalidFileName = System.IO.Path.GetInvalidPathChars();
+            char[] invalidFileName = System.IO.Path.GetInvalidFileNameChars();
 
             foreach (char c in DirectoryName.ToCharArray())
             {

@@ -55,8 +55,8 @@ namespace Braranex.SDK.CommonsUtils
                 return false;
             }
 
-            // un codice iban deve essere di 27 caratteri
-            if (iban.Length != 27)
+            // un codice iban deve essere da 15 a 34 caratteri, di 27 quello italiano (IT, SM)
+            if (iban.Length < 15 || iban.Length > 34 || ((iban.StartsWith("IT") || iban.StartsWith("SM")) && iban.Length != 27))
             {
                 raisedError = "Invalid Iban length";
                 return false;

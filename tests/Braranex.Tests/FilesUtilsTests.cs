@@ -140,6 +140,11 @@ namespace Braranex.Tests
 			{
 				Assert.Equal("doc2.txt", FilesUtils.GetNotInUseFileName(_Root, "doc", "", "txt", FilesUtils.NotExistentFileNameIdentifiers.ByIndex));
 			}
+
+			// a name is one path segment: a separator makes it invalid
+			Assert.True(FilesUtils.CheckNameValidity("doc 3.txt"));
+			Assert.False(FilesUtils.CheckNameValidity("in/doc3.txt"));
+			Assert.False(DirectoriesUtils.CheckNameValidity("run/3"));
 		}
 
 		[Fact]

@@ -40,6 +40,17 @@ namespace Braranex.Tests
 			public string Note;
 		}
 
+		public class Folder
+		{
+			public Folder() { }
+			public Folder(Tag fixedLabel) { FixedLabel = fixedLabel; }
+			public Tag Label { get; set; }
+			public Tag FixedLabel { get; }
+			public Address Home { get; set; }
+			public Address Work;
+			public string this[int index] { get { return Label.Value; } set { } }
+		}
+
 		public class Employee
 		{
 			public string Name { get; set; }
@@ -114,6 +125,14 @@ namespace Braranex.Tests
 			Assert.Equal(42, other.Age);
 
 			Assert.Throws<ArgumentException>(() => ObjectsUtils.CopyMembersOfSameTypeTo(NewPerson(), new Employee(), new CopyMembersSettingsInfo()));
+
+			// null members of the source empty the destination's; indexers and read-only members with nowhere to copy are passed over
+			Folder emptied = new Folder { Label = new Tag(), Home = new Address(), Work = new Address() };
+			ObjectsUtils.CopyMembersOfSameTypeTo(new Folder(new Tag { Value = "fixed" }), emptied, new CopyMembersSettingsInfo(0, true, true, false, false));
+			Assert.Null(emptied.Label);
+			Assert.Null(emptied.Home);
+			Assert.Null(emptied.Work);
+			Assert.Null(emptied.FixedLabel);
 		}
 
 		[Fact]
@@ -156,6 +175,7 @@ namespace Braranex.Tests
 		[InlineData("mario.rossi@example.com", true)]
 		[InlineData("M.Rossi+aves@Mail.Example.IT", true)]
 		[InlineData("mario.rossi@", false)]
+		[InlineData("Mario Rossi <mario.rossi@example.com>", false)]
 		[InlineData(" ", false)]
 		[InlineData(null, false)]
 		public void Validators_EmailAddress(string value, bool expected)

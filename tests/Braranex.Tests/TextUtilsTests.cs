@@ -43,6 +43,8 @@ namespace Braranex.Tests
 			Assert.Equal("data", "--data--".Trim("-", StringComparison.Ordinal));
 			Assert.Equal("file", "file.bak.bak".TrimEnd(".bak", StringComparison.Ordinal));
 			Assert.Equal("path", "PATHpath".ReplaceStart("path", "", StringComparison.OrdinalIgnoreCase));
+			Assert.Equal(@"D:\dati\in", @"C:\dati\in".ReplaceStart(@"C:\", @"D:\", StringComparison.Ordinal));
+			Assert.Equal("report.pdf", "report.txt".ReplaceEnd(".txt", ".pdf", StringComparison.Ordinal));
 			Assert.Equal("a-b-c", "aXbYc".ReplaceAll(new[] { "X", null, "Y" }, "-", false));
 			Assert.Equal(new[] { "abc", "def", "g" }, "abcdefg".SplitOnFixedLengthSubStrings(3));
 			Assert.Equal(new[] { "one", "two", "" }, "one\r\ntwo\n".SplitLines());
@@ -57,6 +59,20 @@ namespace Braranex.Tests
 			Assert.Equal(12.5m, "12,5".TryParseToDecimal(0m, new CultureInfo("it-IT")));
 			Assert.True("-12,5".IsNumeric());
 			Assert.True("+12".IsInteger());
+			Assert.False("99999999999".IsIntegerInRange(0, 100));
+			CultureInfo machineCulture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			try
+			{
+				// comma and point are both the decimal separator, whatever the culture
+				Assert.True("12,5".IsNumericInRange(12, 13));
+				Assert.False(".".IsNumeric());
+				Assert.False(".".IsNumericInRange(0, 1));
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = machineCulture;
+			}
 			Assert.True("2024-02-29".IsDate("yyyy-MM-dd"));
 			Assert.False("2023-02-29".IsDate("yyyy-MM-dd"));
 			Assert.Throws<ArgumentException>(() => "2024".IsDate(""));
@@ -64,6 +80,9 @@ namespace Braranex.Tests
 			Assert.Equal(new DateTime(2024, 3, 5), "20240305".ToDateTime_yyyyMMdd_());
 			Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 0), "202403051430".ToDateTime_yyyyMMdd_());
 			Assert.Equal(DateTime.MinValue, "2024AB05".ToDateTime_yyyyMMdd_());
+			Assert.Equal(DateTime.MinValue, "20241305".ToDateTime_yyyyMMdd_());
+			Assert.Equal(DateTime.MinValue, "202402301200".ToDateTime_yyyyMMdd_());
+			Assert.Equal(DateTime.MinValue, "202403052500".ToDateTime_yyyyMMdd_());
 		}
 
 		[Theory]
@@ -81,7 +100,7 @@ namespace Braranex.Tests
 		public void Padding_FixedWidthFieldsInBothAlignments()
 		{
 			Assert.Equal("ROSSI     ", PadString("ROSSI", 10, AlignmentTypes.LeftAlign));
-			Assert.Equal("   12,34", PadDecimal(12.345m, 5, 2, ",", AlignmentTypes.LeftAlign));
+			Assert.Equal("12,34   ", PadDecimal(12.345m, 5, 2, ",", AlignmentTypes.LeftAlign));
 			Assert.Equal("   12,34", PadDecimal(12.345m, 5, 2, ",", AlignmentTypes.RightAlign));
 			// dates are read and written in the current culture's calendar
 			CultureInfo machineCulture = CultureInfo.CurrentCulture;
@@ -153,6 +172,7 @@ namespace Braranex.Tests
 		{
 			string controlCode = null, error = null;
 			Assert.True(FincialsUtils.ValidateIBAN(" fr1420041010050500013m02606 ", ref controlCode));
+			Assert.True(FincialsUtils.ValidateIBAN("DE89370400440532013000", ref controlCode));
 			Assert.False(FincialsUtils.ValidateIBAN("FR1420041010050500013M02606", new[] { "IT", "SM" }, ref controlCode, ref error));
 			Assert.Equal("Invalid country code", error);
 			Assert.False(FincialsUtils.ValidateIBAN("IT60X05428111010000001234", null, ref controlCode, ref error));

@@ -159,7 +159,7 @@ namespace Braranex.SDK
             }
             else
             {   //'Cut
-                return v.Substring(oldValue.Length,v.Length-oldValue.Length);
+                return newValue + v.Substring(oldValue.Length,v.Length-oldValue.Length);
             }
         }
         /// <summary>
@@ -177,7 +177,7 @@ namespace Braranex.SDK
             }
             else
             {   //'Cut
-                return v.Substring(0,v.Length-oldValue.Length);
+                return v.Substring(0,v.Length-oldValue.Length) + newValue;
             }
         }
         /// <summary>
@@ -737,6 +737,10 @@ namespace Braranex.SDK
             {
                 return DateTime.MinValue; //La parte relativa al giorno non è corretta!!
             }
+            if (AAAA < 1 || MM < 1 || MM > 12 || dd < 1 || dd > DateTime.DaysInMonth(AAAA, MM))
+            {
+                return DateTime.MinValue; //La data indicata non esiste!!
+            }
 
             //Se la stringa è di lunghezza 8 restituiamo la data con le ore impostate a zero 
             if (strDate.Length == 8)
@@ -767,6 +771,10 @@ namespace Braranex.SDK
                 {
                     return DateTime.MinValue; //La parte relativa ai secondi non è corretta!!
                 }
+            }
+            if (ore < 0 || ore > 23 || minuti < 0 || minuti > 59 || secondi < 0 || secondi > 59)
+            {
+                return DateTime.MinValue; //L'orario indicato non esiste!!
             }
             return new DateTime(AAAA, MM, dd, ore, minuti, secondi);
         }
@@ -812,7 +820,8 @@ namespace Braranex.SDK
                     }
                 }
             }
-            return true;
+            //deve esserci almeno una cifra: un separatore dei decimali da solo non è un numero
+            return strValue.Length > (bolDecimalPointFound ? 0 : 1);
         }
         /// <summary>
         /// Restituisce TRUE se il valore numerico fa parte del range indicato
@@ -827,7 +836,12 @@ namespace Braranex.SDK
             {
                 return false;
             }
-            double value = double.Parse(v);
+            //la virgola, come il punto, è il separatore dei decimali (vedi IsNumeric)
+            double value;
+            if (!double.TryParse(v.Trim().Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            {
+                return false;
+            }
             if (value < rangeStart || value > rangeEnd)
             {
                 return false;
@@ -878,7 +892,11 @@ namespace Braranex.SDK
             {
                 return false;
             }
-            int value = int.Parse(v);
+            int value;
+            if (!int.TryParse(v, out value))
+            {
+                return false; //il numero non è nemmeno nel range di un Int32
+            }
             if (value < rangeStart || value > rangeEnd)
             {
                 return false;

@@ -51,7 +51,7 @@ namespace Braranex.SDK.CommonsUtils
 				foreach (PropertyInfo sourceProp in sourceType.GetProperties())
 				{
 					//controllo se la propietà è leggibile
-					if (sourceProp.CanRead)
+					if (sourceProp.CanRead && sourceProp.GetIndexParameters().Length == 0)
 					{
 						//esamino la stessa proprietà sull'altro oggetto
 						foreach (PropertyInfo slaveProp in destinationType.GetProperties())
@@ -125,7 +125,7 @@ namespace Braranex.SDK.CommonsUtils
 				foreach (PropertyInfo slaveProp in matchType.GetProperties())
 				{
 					//controllo se la propietà è scrivibile
-					if (slaveProp.CanWrite)
+					if (slaveProp.CanWrite && slaveProp.GetIndexParameters().Length == 0)
 					{
 						//esamino la stessa proprietà sul tipo di sorgente identico al tipo di destinazione
 						foreach (PropertyInfo masterProp in matchType.GetProperties())
@@ -183,7 +183,7 @@ namespace Braranex.SDK.CommonsUtils
 				{
 					foreach (PropertyInfo slaveProp in matchType.GetProperties())
 					{
-						if (slaveProp.CanRead)
+						if (slaveProp.CanRead && slaveProp.GetIndexParameters().Length == 0)
 						{
 							object v1 = slaveProp.GetValue(masterObject, null);
 							object v2 = slaveProp.GetValue(slaveObject, null);
@@ -212,6 +212,16 @@ namespace Braranex.SDK.CommonsUtils
 							}
 							else
 							{
+								//se la sorgente e' nulla la destinazione diventa nulla
+								if (v1 == null)
+								{
+									if (slaveProp.CanWrite)
+									{
+										slaveProp.SetValue(slaveObject, null, null);
+									}
+									continue;
+								}
+
 								//se non e' copiabile di per se la ricopio ricorsivamente
 								if (typeof(ICloneable).IsAssignableFrom(slaveProp.PropertyType))
 								{
@@ -239,8 +249,11 @@ namespace Braranex.SDK.CommonsUtils
 									}
 								}
 
-								//ricorsione
-								copyMembersOfSameTypeRecoursively(v1, v2, settings, currentDeep + 1);
+								//ricorsione (se la destinazione e' rimasta nulla non c'e' dove copiare)
+								if (v2 != null)
+								{
+									copyMembersOfSameTypeRecoursively(v1, v2, settings, currentDeep + 1);
+								}
 							}
 						}
 					}
@@ -275,6 +288,13 @@ namespace Braranex.SDK.CommonsUtils
 						}
 						else
 						{
+							//se la sorgente e' nulla la destinazione diventa nulla
+							if (v1 == null)
+							{
+								slaveField.SetValue(slaveObject, null);
+								continue;
+							}
+
 							//se non e' copiabile di per se la ricopio ricorsivamente
 							if (v2 == null)
 							{

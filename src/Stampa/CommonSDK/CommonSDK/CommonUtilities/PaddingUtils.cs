@@ -281,7 +281,7 @@ namespace Braranex.SDK.CommonsUtils
 				switch (Alignment)
 				{
 					case AlignmentTypes.LeftAlign:
-						ret = arr[0].PadLeft(IntPartLength, PaddingChar) + DecSeparator + arr[1];
+						ret = (arr[0] + DecSeparator + arr[1]).PadRight(totallength, PaddingChar);
 						break;
 					case AlignmentTypes.RightAlign:
 						ret = arr[0].PadLeft(IntPartLength, PaddingChar) + DecSeparator + arr[1];
