@@ -277,7 +277,9 @@ namespace Braranex.Tests
 		[Fact]
 		public void BindingSortedList_FindByAProperty()
 		{
-			IBindingList list = new BindingSortedList<Person>(People());
+			var people = People();
+			people[1].Name = null;
+			IBindingList list = new BindingSortedList<Person>(people);
 
 			Assert.Equal(2, list.Find(NameProp, "Bruno"));
 			Assert.Equal(0, list.Find(AgeProp, 30));
@@ -313,6 +315,13 @@ namespace Braranex.Tests
 			comparer.Properties.Add(new PropertyCompareInfo("Name"));
 			people.Sort(comparer);
 			Assert.Equal("Carla,Bruno,", Names(people));
+
+			// against a number a null comes first
+			people[0].Tag = 5;
+			people[1].Tag = 3;
+			comparer.Properties[0] = new PropertyCompareInfo("Tag", ListSortDirection.Ascending);
+			people.Sort(comparer);
+			Assert.Equal(",Bruno,Carla", Names(people));
 		}
 
 		[Fact]

@@ -103,7 +103,7 @@ namespace Braranex.SDK.Collections
         {
             for (int i = 0; i < Count; i++)
             {
-                if (prop.GetValue(this[i]).Equals(key))
+                if (object.Equals(prop.GetValue(this[i]), key))
                 {
                     return i;
                 }

@@ -89,7 +89,9 @@ namespace Braranex.SDK.Collections
                         throw new Exception("Field or Property " + property + " not found in " + y.GetType().ToString());
                 }
 
-                //treat nulls as empty string
+                //treat nulls as empty string; against a value that isn't a string a null comes first
+                if ((lValue == null) != (rValue == null) && !((lValue ?? rValue) is string))
+                    return (lValue == null ? -1 : 1) * ( descending ? -1 : 1 );
                 lValue = lValue ?? string.Empty;
                 rValue = rValue ?? string.Empty;
 
