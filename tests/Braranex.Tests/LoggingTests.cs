@@ -343,6 +343,17 @@ namespace Braranex.Tests
 			Assert.Equal(3, File.ReadAllLines(LegacyFile("legacy^1.log")).Length);
 			Assert.Contains("message number 3", File.ReadAllText(LegacyFile("legacy^2.log")));
 			Assert.Contains("message number 5", File.ReadAllText(LegacyFile("legacy.log")));
+
+			// written at once, without the queue, it rolls all the same
+			settings.FilePrefix = "direct";
+			settings.DoNotUseQueue = true;
+			using (var logger = new TestFilesLogger(settings))
+			{
+				for (int i = 1; i <= 5; i++)
+				{ logger.AppendInfo("message number " + i + " of the test"); }
+			}
+			Assert.Equal(3, File.ReadAllLines(LegacyFile("direct^1.log")).Length);
+			Assert.Contains("message number 5", File.ReadAllText(LegacyFile("direct.log")));
 		}
 
 		[Fact]

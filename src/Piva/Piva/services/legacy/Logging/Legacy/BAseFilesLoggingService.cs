@@ -429,7 +429,8 @@ namespace Braranex.SDK.Logging.Legacy
         public void Flush(bool flushAll)
         {
 
-            if (flushInProgress || logsCache.Count == 0)
+            //senza coda i log sono gia' sul file, ma resta da verificare il rolling
+            if (flushInProgress || (logsCache.Count == 0 && !this._Settings.DoNotUseQueue))
             {
                 return;
             }
