@@ -184,7 +184,8 @@ namespace Braranex.Stubs.ArtServer
                 code = ResultCodes.InvalidTaskAttachmentId;
             if (code != ResultCodes.OK)
                 return new DownloadClientTaskAttachmentResultDTO(code, null, null, Stream.Null);
-            return new DownloadClientTaskAttachmentResultDTO(ResultCodes.OK, null, null, new MemoryStream(attachment.Content));
+            var info = new StreamedTaskAttachmentInfoDTO { ID = attachment.Info.ID, FileName = attachment.Info.FileName, FileSize = attachment.Content.Length };
+            return new DownloadClientTaskAttachmentResultDTO(ResultCodes.OK, null, info, new MemoryStream(attachment.Content));
         }
 
         public DownloadTaskModuleAttachmentResultDTO DownloadClientTaskModuleAttachment(DownloadClientTaskModuleAttachmentDTO request)

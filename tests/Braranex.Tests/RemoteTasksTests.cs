@@ -117,11 +117,13 @@ namespace Braranex.Tests
 				downloader = ClientHostFactory.CreateExternalStreamingServiceClient(externalSettings);
 				var task = external.GetClientTask(new GetClientTaskDTO(token, begun.TaskID));
 				byte[] downloaded;
+				StreamedTaskAttachmentInfoDTO downloadedInfo;
 				using (var download = downloader.DownloadClientTaskAttachment(new DownloadClientTaskAttachmentDTO(token, begun.TaskID, task.Attachments[0].ID)))
 				using (var copy = new MemoryStream())
 				{
 					download.AttachmentStream.CopyTo(copy);
 					downloaded = copy.ToArray();
+					downloadedInfo = download.AttachmentInfo;
 				}
 				var updated = external.UpdateClientTaskExecutionStatus(new ClientTaskExecutionStatusUpdateDTO(token, begun.TaskID, TaskExecutionStatus.TaskExecutionSucceeded, "printed"));
 
@@ -134,6 +136,8 @@ namespace Braranex.Tests
 				Assert.Equal("<copies>2</copies>", task.ParametersSerialized);
 				Assert.Equal("doc.pdf", task.Attachments.Single().FileName);
 				Assert.Equal(content, downloaded);
+				Assert.Equal("doc.pdf", downloadedInfo.FileName);
+				Assert.Equal(content.Length, downloadedInfo.FileSize);
 				Assert.Equal(ResultCodes.OK, updated.Header.ResultCode);
 				Assert.True(callback.Arrived.Wait(TimeSpan.FromSeconds(10)));
 				Assert.Equal(begun.TaskID, callback.Received.TaskID);

@@ -12,6 +12,9 @@ namespace Braranex.Aves.RemoteTasks.DTOs.Results
         [MessageHeader(MustUnderstand = true)]
         public string ResultMessage { get; set; }
 
+        [MessageHeader(MustUnderstand = true)]
+        public StreamedTaskModuleAttachmentInfoDTO AttachmentInfo { get; set; }
+
         [MessageBodyMember(Order = 1)]
         public System.IO.Stream AttachmentStream { get; set; }
 
@@ -35,6 +38,7 @@ namespace Braranex.Aves.RemoteTasks.DTOs.Results
         {
             ResultCode = resultCode;
             ResultMessage = resultMessage;
+            AttachmentInfo = attachmentInfo;
             AttachmentStream = attachmentStream;
         }
 

@@ -8,7 +8,7 @@ namespace Braranex.Aves.RemoteTasks.DTOs
 {
     public class StreamingChannelException: Exception
     {
-        private ResultCodes ResultCode
+        public ResultCodes ResultCode
         {
             get { return _ResultCode; }
         }
