@@ -54,8 +54,8 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.Stubs
 		static void Main(string[] args)
 		{
 			string connectionID = "NET_" + Process.GetCurrentProcess().Id.ToString();
-			var host = new ServiceHost(typeof(LegacyToolsService), new Uri("net.pipe://localhost/Aves/LegacyTools/v1/" + connectionID));
-			host.AddServiceEndpoint(typeof(ILegacyToolsService), BindingFactory.GetNamedPipeBinding(false), "LegacyTools_V1_" + connectionID);
+			var host = new ServiceHost(typeof(LegacyToolsService), new Uri(Constants.LEGACY_TOOLS_SERVICE_V1_URI_PREFIX + connectionID));
+			host.AddServiceEndpoint(typeof(ILegacyToolsService), BindingFactory.GetNamedPipeBinding(false), Constants.LEGACY_TOOLS_SERVICE_V1_ENDPOINT_PREFIX + connectionID);
 			host.Open();
 			Console.WriteLine("AvesNet {0}: listening at {1}/LegacyTools_V1_{2}", Process.GetCurrentProcess().Id, host.BaseAddresses[0], connectionID);
 			Thread.Sleep(Timeout.Infinite);

@@ -97,7 +97,7 @@ namespace Braranex.Tests
 			return _AvesNet;
 		}
 
-		#region jobs
+		#region Stampa runs and its test window
 
 		[Fact]
 		public void WithoutAvesParent_CompatibilityModePrintsThroughTheEngine()
@@ -230,7 +230,7 @@ namespace Braranex.Tests
 
 		#endregion
 
-		#region rules
+		#region Input file, parent process and argument checks
 
 		[Fact]
 		public void IsValidInputFilePath_WantsAnExistingFileOfAnAvesTextExtension()

@@ -20,7 +20,7 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.VisualizzaDoc
 	static class Program
 	{
 		private static EventWaitHandle resetEvent = null;
-		private static ClientHostFactoryService wcfClientHosFactoryService = null;
+		private static ClientHostFactoryService wcfClientHostFactoryService = null;
 
 
 		[STAThread]
@@ -138,8 +138,8 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.VisualizzaDoc
                 
 				//Apertura del canale di comunicazione con Abal o Aves
 				var CallbackInstanceContext = new InstanceContext(new LegacyToolsServiceCallback(OnAvesHaveProcessedRequest));
-				wcfClientHosFactoryService = new ClientHostFactoryService();
-				ILegacyToolsService client = wcfClientHosFactoryService.CreateLegacyToolsClient(CallbackInstanceContext, parentProcessInfo);
+				wcfClientHostFactoryService = new ClientHostFactoryService();
+				ILegacyToolsService client = wcfClientHostFactoryService.CreateLegacyToolsClient(CallbackInstanceContext, parentProcessInfo);
 				if (client == null)
 				{
 					ExecOperationInCompatibilityMode();
@@ -168,10 +168,10 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.VisualizzaDoc
             }
 			finally
 			{            
-				if (wcfClientHosFactoryService != null)
+				if (wcfClientHostFactoryService != null)
 				{
-					wcfClientHosFactoryService.Dispose();
-					wcfClientHosFactoryService = null;
+					wcfClientHostFactoryService.Dispose();
+					wcfClientHostFactoryService = null;
 				}
 
 				BasicMyApp.Dispose();

@@ -61,8 +61,7 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.VisualizzaDoc
 				return;
 			}
 
-			var process = (System.Diagnostics.Process)this.ProcsList.SelectedItems[0].Tag;
-			_SelectedProcess = process;
+			_SelectedProcess = (System.Diagnostics.Process)this.ProcsList.SelectedItems[0].Tag;
 			this.DialogResult = DialogResult.OK;
 		}
 

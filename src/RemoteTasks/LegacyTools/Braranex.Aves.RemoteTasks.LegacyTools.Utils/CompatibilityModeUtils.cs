@@ -14,9 +14,9 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.Utils
             ProcessStartInfo psInfo = new ProcessStartInfo(executableFilePath,
                                                            JoinArguments(args));
 
-            Process aDocProcess = Process.Start(psInfo);
+            Process engineProcess = Process.Start(psInfo);
 
-            aDocProcess.WaitForExit(600000); // 10 Minutes timeout...
+            engineProcess.WaitForExit(600000); // 10 Minutes timeout...
         }
 
         public static void ExecVisualizzaDoc(string progDirPath, params string[] args)
@@ -27,9 +27,9 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.Utils
             ProcessStartInfo psInfo = new ProcessStartInfo(executableFilePath,
                                                            JoinArguments(args));
 
-            Process aDocProcess = Process.Start(psInfo);
+            Process engineProcess = Process.Start(psInfo);
 
-            aDocProcess.WaitForExit(300000); // 5 Minutes timeout...
+            engineProcess.WaitForExit(300000); // 5 Minutes timeout...
         }
 
         public static void ExecStampa(string progDirPath, params string[] args)
@@ -40,9 +40,9 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.Utils
             ProcessStartInfo psInfo = new ProcessStartInfo(executableFilePath,
                                                            JoinArguments(args));
 
-            Process aDocProcess = Process.Start(psInfo);
+            Process engineProcess = Process.Start(psInfo);
 
-            aDocProcess.WaitForExit(600000); // 10 Minutes timeout...
+            engineProcess.WaitForExit(600000); // 10 Minutes timeout...
         }
 
         public static void ExecNaviga(string progDirPath, params string[] args)
@@ -53,9 +53,9 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.Utils
             ProcessStartInfo psInfo = new ProcessStartInfo(executableFilePath,
                                                            JoinArguments(args));
 
-            Process aDocProcess = Process.Start(psInfo);
+            Process engineProcess = Process.Start(psInfo);
 
-            aDocProcess.WaitForExit(60000); // 1 Minute timeout...
+            engineProcess.WaitForExit(60000); // 1 Minute timeout...
         }
 
         // Joins the arguments of a command line, quoting those that hold a space

@@ -27,10 +27,10 @@ namespace Braranex.Aves.RemoteTasks.LegacyTools.WCF.V1
 
             try
             {
-                string endpointConfigurationName = "LegacyTools_V1_" + parentProcessInfo.AavesConnectionID;
+                string endpointConfigurationName = Constants.LEGACY_TOOLS_SERVICE_V1_ENDPOINT_PREFIX + parentProcessInfo.AavesConnectionID;
                 Binding binding = BindingFactory.GetNamedPipeBinding(false);
 
-                string uri = PathsUtils.CombineUrl("net.pipe://localhost/Aves/LegacyTools/v1/", parentProcessInfo.AavesConnectionID, "");
+                string uri = PathsUtils.CombineUrl(Constants.LEGACY_TOOLS_SERVICE_V1_URI_PREFIX, parentProcessInfo.AavesConnectionID, Constants.LEGACY_TOOLS_SERVICE_V1_URI_SUFFIX);
 
                 DuplexChannelFactory<ILegacyToolsService> channelFactory = null;
                 ILegacyToolsService client = CreateDuplexHostClient<ILegacyToolsService>(uri, endpointConfigurationName, binding, context, out channelFactory);
