@@ -150,16 +150,14 @@ namespace Braranex.Aves.RemoteTasks.WCF
         {
             serviceUri = serviceUri.TrimEnd().TrimEnd('/');
             var channelFactory = new ChannelFactory<T>(binding, new EndpointAddress(serviceUri));
-            var channel = channelFactory.CreateChannel();
-            return channel;
+            return channelFactory.CreateChannel();
         }
 
         private static T CreateDuplexHostClient<T>(string serviceUri, Binding binding, InstanceContext ctx)
         {
             serviceUri = serviceUri.TrimEnd().TrimEnd('/');
             var channelFactory = new DuplexChannelFactory<T>(ctx, binding, new EndpointAddress(serviceUri));
-            var channel = channelFactory.CreateChannel();
-            return channel;
+            return channelFactory.CreateChannel();
         }
     }
 }

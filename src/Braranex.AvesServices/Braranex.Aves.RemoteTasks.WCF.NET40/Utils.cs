@@ -21,7 +21,7 @@ namespace Braranex.Aves.RemoteTasks.WCF
             {
                 customHostName = Environment.MachineName;
             }
-            return String.Format("net.pipe://{0}/Aves/{1}/{2}", customHostName, selfHostingId, "art.internal/v1");
+            return String.Format("net.pipe://{0}/Aves/{1}/{2}", customHostName, selfHostingId, Constants.ServiceSuffix.V1.UriSuffix.INTERNAL_SERVICE_V1_URI_SUFFIX);
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Braranex.Aves.RemoteTasks.WCF
             {
                 customHostName = Environment.MachineName;
             }
-            return String.Format("net.pipe://{0}/Aves/{1}/{2}", customHostName, selfHostingId, "art.internal_streamed/v1");
+            return String.Format("net.pipe://{0}/Aves/{1}/{2}", customHostName, selfHostingId, Constants.ServiceSuffix.V1.UriSuffix.INTERNAL_STREAMED_SERVICE_V1_URI_SUFFIX);
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace Braranex.Aves.RemoteTasks.WCF
             {
                 customHostName = Environment.MachineName;
             }
-            return String.Format("http://{0}:55000/Aves/{1}/{2}", customHostName, selfHostingId, "art.external/v1");
+            return String.Format("http://{0}:55000/Aves/{1}/{2}", customHostName, selfHostingId, Constants.ServiceSuffix.V1.UriSuffix.EXTERNAL_SERVICE_V1_URI_SUFFIX);
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace Braranex.Aves.RemoteTasks.WCF
             {
                 customHostName = Environment.MachineName;
             }
-            return String.Format("http://{0}:55000/Aves/{1}/{2}", customHostName, selfHostingId, "art.external_streamed/v1");
+            return String.Format("http://{0}:55000/Aves/{1}/{2}", customHostName, selfHostingId, Constants.ServiceSuffix.V1.UriSuffix.EXTERNAL_STREAMED_SERVICE_V1_URI_SUFFIX);
         }
 
         #region IIS Uris
@@ -75,7 +75,7 @@ namespace Braranex.Aves.RemoteTasks.WCF
         /// <returns>Service URI</returns>
         public static string GetInternalServiceUri(string baseUri)
         {
-            return PathsUtils.CombineUrl(baseUri, "art.internal/v1");
+            return PathsUtils.CombineUrl(baseUri, Constants.ServiceSuffix.V1.UriSuffix.INTERNAL_SERVICE_V1_URI_SUFFIX);
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace Braranex.Aves.RemoteTasks.WCF
         /// <returns>Service URI</returns>
         public static string GetInternalStreamingServiceUri(string baseUri)
         {
-            return PathsUtils.CombineUrl(baseUri, "art.internal_streamed/v1");
+            return PathsUtils.CombineUrl(baseUri, Constants.ServiceSuffix.V1.UriSuffix.INTERNAL_STREAMED_SERVICE_V1_URI_SUFFIX);
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace Braranex.Aves.RemoteTasks.WCF
         /// <returns>Service URI</returns>
         public static string GetExternalServiceUri(string baseUri)
         {
-            return PathsUtils.CombineUrl(baseUri, "art.external/v1");
+            return PathsUtils.CombineUrl(baseUri, Constants.ServiceSuffix.V1.UriSuffix.EXTERNAL_SERVICE_V1_URI_SUFFIX);
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace Braranex.Aves.RemoteTasks.WCF
         /// <returns>Service URI</returns>
         public static string GetExternalStreamingServiceUri(string baseUri)
         {
-            return PathsUtils.CombineUrl(baseUri, "art.external_streamed/v1");
+            return PathsUtils.CombineUrl(baseUri, Constants.ServiceSuffix.V1.UriSuffix.EXTERNAL_STREAMED_SERVICE_V1_URI_SUFFIX);
         }
         #endregion
     }
