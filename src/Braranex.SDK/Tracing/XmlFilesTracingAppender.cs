@@ -113,8 +113,7 @@ namespace Braranex.SDK.Tracing
             raisedException = null;
             try
             {
-                XmlFilesTracingAppender app = new XmlFilesTracingAppender(settings);
-                return app;
+                return new XmlFilesTracingAppender(settings);
             }
             catch (Exception ex)
             {
@@ -218,8 +217,7 @@ namespace Braranex.SDK.Tracing
                 foreach (string subDirFullname in Directory.EnumerateDirectories(dirFullPath))
                     deleteEmptyDirectoryies(subDirFullname);
 
-                IEnumerable<string> fsObjects = Directory.EnumerateFileSystemEntries(dirFullPath);
-                if (!fsObjects.Any())
+                if (!Directory.EnumerateFileSystemEntries(dirFullPath).Any())
                 {
                     try
                     {
@@ -264,19 +262,19 @@ namespace Braranex.SDK.Tracing
         /// <returns></returns>
         public static ulong GetFileSizeInBytes(string FileSize)
         {
-            ulong _FileSize = 0;
-            FileSizeFormats _FileSizeFormat = FileSizeFormats.Mb;
+            ulong size = 0;
+            FileSizeFormats format = FileSizeFormats.Mb;
 
             if (FileSize == null || FileSize.Trim().Length == 0)
                 throw new ArgumentException("FileSize parameter cannot be null or empty");
 
             char[] stringChars = FileSize.ToCharArray();
-            int i = -1;
+            int firstNonDigitIndex = -1;
 
             for (int ii = 0; ii < stringChars.Length; ii++) {
                 if (!Char.IsDigit(stringChars[ii]))
                 {
-                    i = ii;
+                    firstNonDigitIndex = ii;
                     break;
                 }
             }
@@ -284,33 +282,33 @@ namespace Braranex.SDK.Tracing
             string numberOnlyPart;
             string sizeNamePart;
 
-            if (i < 0)
+            if (firstNonDigitIndex < 0)
             {
                 numberOnlyPart = FileSize; sizeNamePart = "Mb";
             }
             else {
-                numberOnlyPart = FileSize.Substring(0, i).Trim();
-                sizeNamePart = FileSize.Substring(i, FileSize.Length - i).Trim();
+                numberOnlyPart = FileSize.Substring(0, firstNonDigitIndex).Trim();
+                sizeNamePart = FileSize.Substring(firstNonDigitIndex, FileSize.Length - firstNonDigitIndex).Trim();
             }
 
-            if (!ulong.TryParse(numberOnlyPart, out _FileSize))
+            if (!ulong.TryParse(numberOnlyPart, out size))
                 throw new ArgumentException("Invalid size exception");
 
             switch (sizeNamePart.ToLower()) {
                 case "b":
-                    _FileSizeFormat = FileSizeFormats.B; break;
+                    format = FileSizeFormats.B; break;
                 case "kb":
-                    _FileSizeFormat = FileSizeFormats.Kb; break;
+                    format = FileSizeFormats.Kb; break;
                 case "mb":
-                    _FileSizeFormat = FileSizeFormats.Mb; break;
+                    format = FileSizeFormats.Mb; break;
                 case "gb":
-                    _FileSizeFormat = FileSizeFormats.Gb; break;
+                    format = FileSizeFormats.Gb; break;
                 default:
                     throw new ArgumentException("Invalid size format exception");
             }
 
 
-            return GetFileSizeInBytes(_FileSize, _FileSizeFormat);
+            return GetFileSizeInBytes(size, format);
         }
 
         /// <summary>
@@ -419,11 +417,11 @@ namespace Braranex.SDK.Tracing
                 Dictionary<string, string> replacementValues = new Dictionary<string, string>();
 
 
-                string subDirPathMask = this._Settings.TraceFileName;
-                string subDirPathValues = this._Settings.TraceFileName;
+                string fileNameMask = this._Settings.TraceFileName;
+                string fileNameValues = this._Settings.TraceFileName;
 
-                foreach (int ff in subDirPathMask.AllIndexesOf('<', true)) {
-                    string key = subDirPathMask.MiddlePart(ff + 1, subDirPathMask.IndexOf('>', ff) - 1).Trim();
+                foreach (int ff in fileNameMask.AllIndexesOf('<', true)) {
+                    string key = fileNameMask.MiddlePart(ff + 1, fileNameMask.IndexOf('>', ff) - 1).Trim();
 
                     if (key.Equals(MARKER__ROOT_BLOCK, StringComparison.CurrentCultureIgnoreCase) && !replacementValues.ContainsKey(key)) {
                         string value = trace.TraceGroup == null ? string.Empty : trace.TraceGroup.ID;
@@ -442,10 +440,10 @@ namespace Braranex.SDK.Tracing
                 }
 
                 foreach (string kk in replacementValues.Keys) {
-                    subDirPathValues = subDirPathValues.Replace(string.Format("<{0}>", kk), replacementValues[kk], true);
+                    fileNameValues = fileNameValues.Replace(string.Format("<{0}>", kk), replacementValues[kk], true);
                 }
 
-                fileNameWithoutExt = subDirPathValues;
+                fileNameWithoutExt = fileNameValues;
             }
 
 
@@ -474,8 +472,7 @@ namespace Braranex.SDK.Tracing
             StringBuilder buf = new StringBuilder();
             buf.AppendLine("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
 
-            XmlHeaderNode header = new XmlHeaderNode("1.0", DateTime.Now);
-            buf.AppendLine(header.ToXml());
+            buf.AppendLine(new XmlHeaderNode("1.0", DateTime.Now).ToXml());
 
             return buf.ToString();
         }
@@ -532,8 +529,7 @@ namespace Braranex.SDK.Tracing
             {
                 object[] customAttributes = fi.GetCustomAttributes(typeof(XmlEnumAttribute), false);
                 if (x.ToString().Equals(fi.Name, StringComparison.InvariantCulture) && customAttributes != null && customAttributes.Length > 0) {
-                    XmlEnumAttribute xmlEnumAttribute = (XmlEnumAttribute)customAttributes[0];
-                    return xmlEnumAttribute.Name;
+                    return ((XmlEnumAttribute)customAttributes[0]).Name;
                 }
             }
 

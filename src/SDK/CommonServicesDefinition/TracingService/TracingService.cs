@@ -452,9 +452,7 @@ namespace Braranex.SDK.Tracing
                     while (!(this.logsCache.Count <= 0) && (flushAll || flushedItems < this._Settings.MaxDequeuedLogPerFlush))
                     {
                         ITraceItem currentLogItem;
-                        bool success = this.logsCache.TryDequeue(out currentLogItem);
-
-                        if (success)
+                        if (this.logsCache.TryDequeue(out currentLogItem))
                         {
                             // Notifica il log attraverso ogni appender
                             foreach (ITracingAppender appender in this.appenders)
@@ -533,8 +531,7 @@ namespace Braranex.SDK.Tracing
 
                             using (XmlReader reader = XmlReader.Create(new System.IO.StringReader(rawData), readerSettings))
                             {
-                                XDocument xDoc = XDocument.Load(reader);
-                                rawData = xDoc.ToString();
+                                rawData = XDocument.Load(reader).ToString();
                             }
                         }
                         break;

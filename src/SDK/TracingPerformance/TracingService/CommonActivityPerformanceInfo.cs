@@ -87,8 +87,7 @@ namespace Braranex.SDK.Tracing.Performance
                 }
                 else
                 {
-                    DateTime stopTimeDate = this._StopTime.Value;
-                    return stopTimeDate.Subtract(this.StartTime.Value);
+                    return this._StopTime.Value.Subtract(this.StartTime.Value);
                 }
             } /* get */
         } /* Elapsed */

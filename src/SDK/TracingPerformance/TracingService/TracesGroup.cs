@@ -69,8 +69,7 @@ namespace Braranex.SDK.Tracing
 
             if (prefix.Trim().Length == 0)
             {
-                Guid newGuid = System.Guid.NewGuid();
-                return new TracesGroup(string.Format("{0}", newGuid.ToString().ToUpper()));
+                return new TracesGroup(string.Format("{0}", Guid.NewGuid().ToString().ToUpper()));
             }
             else
             {

@@ -62,14 +62,12 @@ namespace Braranex.SDK.Logging
 		
 		public static IndentedTabbedFileLogAppender GetNew(string baseLogsDirectoryPath, string formattedFileName)
 		{
-			var settings = IndentedTabbedFileLogAppenderSettings.GetNew(baseLogsDirectoryPath, formattedFileName);
-			return new IndentedTabbedFileLogAppender(settings);
+			return new IndentedTabbedFileLogAppender(IndentedTabbedFileLogAppenderSettings.GetNew(baseLogsDirectoryPath, formattedFileName));
 		}
 
 		public static IndentedTabbedFileLogAppender GetNew(string baseLogsDirectoryPath, string logFormattedSubFolderPath, string formattedFileName)
 		{
-			var settings = IndentedTabbedFileLogAppenderSettings.GetNew(baseLogsDirectoryPath, logFormattedSubFolderPath, formattedFileName);
-			return new IndentedTabbedFileLogAppender(settings);
+			return new IndentedTabbedFileLogAppender(IndentedTabbedFileLogAppenderSettings.GetNew(baseLogsDirectoryPath, logFormattedSubFolderPath, formattedFileName));
 		}
 
 		public static IndentedTabbedFileLogAppender GetNew(IndentedTabbedFileLogAppenderSettings settings)
@@ -144,8 +142,7 @@ namespace Braranex.SDK.Logging
 				{
 					for (int i = 1; i <= 100; i++)
 					{
-						var theFileName = GetLogFilePath(logInfo, i);
-						if (WriteLogOnFile(theFileName, logLine))
+						if (WriteLogOnFile(GetLogFilePath(logInfo, i), logLine))
 						{ break; }
 					}
 				}
@@ -325,13 +322,13 @@ namespace Braranex.SDK.Logging
 		{
 			switch (value.ToUpper())
 			{
-				case "ID":
+				case SimpleMarkers.ID:
 					return ID;
-				case "LOG_LEVEL":
+				case SimpleMarkers.LOG_TYPE:
 					return log.LogType.ToString();
-				case "USERNAME":
+				case SimpleMarkers.USERNAME:
 					return Environment.UserName;
-				case "HOSTNAME":
+				case SimpleMarkers.HOSTNAME:
 					return Environment.MachineName;
 			}
 			return value;
@@ -343,9 +340,8 @@ namespace Braranex.SDK.Logging
 			string rightPart = value.Substring(groupMarkerIndex + 1, value.Length - groupMarkerIndex - 1);
 			switch (leftPart.ToUpper())
 			{
-				case "LOG_DATE":
-					DateTime dt = log.DateAndTime;
-					return dt.ToString(rightPart, CultureInfo.InvariantCulture);
+				case ComposedMarkers.LOG_DATE:
+					return log.DateAndTime.ToString(rightPart, CultureInfo.InvariantCulture);
 			}
 			return value;
 		}
@@ -436,8 +432,7 @@ namespace Braranex.SDK.Logging
 			{
 				if (this._IndentedTextFileEmptyLine == null)
 				{
-					LogItem li = LogItem.GetNewAsDebug(string.Empty, string.Empty);
-					string auxLine = GenerateLog(li);
+					string auxLine = GenerateLog(LogItem.GetNewAsDebug(string.Empty, string.Empty));
 					StringBuilder sb = new StringBuilder();
 					foreach (var c in auxLine.ToCharArray())
 					{

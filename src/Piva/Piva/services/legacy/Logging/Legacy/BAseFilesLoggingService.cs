@@ -233,8 +233,7 @@ namespace Braranex.SDK.Logging.Legacy
 
         public virtual void AppendDebug(string msg, bool logMethodName)
         {
-            string method = logMethodName ? string.Format("[{0}]\r\n{1}", GetPreviousMethodName(MethodBase.GetCurrentMethod()), msg) : msg;
-            this.Append(new LogInfo(LogTypes.DebugLog, method));
+            this.Append(new LogInfo(LogTypes.DebugLog, logMethodName ? string.Format("[{0}]\r\n{1}", GetPreviousMethodName(MethodBase.GetCurrentMethod()), msg) : msg));
         }
 
 
@@ -262,14 +261,12 @@ namespace Braranex.SDK.Logging.Legacy
         public virtual void AppendError(string msg)
         {
 
-            string msgWithMethod = string.Format("[{0}]\r\n{1}", GetPreviousMethodName(MethodBase.GetCurrentMethod()), msg);
-            Append(new LogInfo(LogTypes.ErrorLog, msgWithMethod));
+            Append(new LogInfo(LogTypes.ErrorLog, string.Format("[{0}]\r\n{1}", GetPreviousMethodName(MethodBase.GetCurrentMethod()), msg)));
         }
 
         public virtual void AppendFormatError(string msg, params string[] paramsList)
         {
-            string msgFormatted = string.Format(msg, paramsList);
-            this.Append(new LogInfo(LogTypes.ErrorLog, msgFormatted));
+            this.Append(new LogInfo(LogTypes.ErrorLog, string.Format(msg, paramsList)));
         }
 
         public virtual void AppendError(System.Exception Ex)
@@ -279,8 +276,7 @@ namespace Braranex.SDK.Logging.Legacy
                 return;
             }
             string methodName = GetPreviousMethodName(MethodBase.GetCurrentMethod());
-            string msg = string.Format("[{0}]\r\n{1}", methodName, Ex.ToString());
-            this.Append(new LogInfo(LogTypes.ErrorLog, msg));
+            this.Append(new LogInfo(LogTypes.ErrorLog, string.Format("[{0}]\r\n{1}", methodName, Ex.ToString())));
         }
 
         public virtual void AppendError(string msg, System.Exception Ex)
@@ -290,20 +286,17 @@ namespace Braranex.SDK.Logging.Legacy
                 return;
             }
             string methodName = GetPreviousMethodName(MethodBase.GetCurrentMethod());
-            string str = string.Format("[{0}]\r\n{1}\r\n{2}", methodName, msg, Ex.ToString());
-            this.Append(new LogInfo(LogTypes.ErrorLog, str));
+            this.Append(new LogInfo(LogTypes.ErrorLog, string.Format("[{0}]\r\n{1}\r\n{2}", methodName, msg, Ex.ToString())));
         }
 
         public virtual void AppendFatal(string msg)
         {
-            string str = string.Format("[{0}]\r\n{1}", GetPreviousMethodName(MethodBase.GetCurrentMethod()), msg);
-            this.Append(new LogInfo(LogTypes.FatalError, str));
+            this.Append(new LogInfo(LogTypes.FatalError, string.Format("[{0}]\r\n{1}", GetPreviousMethodName(MethodBase.GetCurrentMethod()), msg)));
         }
 
         public virtual void AppendFormatFatal(string msg, params string[] paramsList)
         {
-            string msgFormatted = string.Format(msg, paramsList);
-            this.Append(new LogInfo(LogTypes.FatalError, msgFormatted));
+            this.Append(new LogInfo(LogTypes.FatalError, string.Format(msg, paramsList)));
         }
 
 
@@ -314,8 +307,7 @@ namespace Braranex.SDK.Logging.Legacy
                 return;
             }
             string methodName = GetPreviousMethodName(MethodBase.GetCurrentMethod());
-            string str = string.Format("[{0}]\r\n{1}", methodName, Ex.ToString());
-            this.Append(new LogInfo(LogTypes.FatalError, str));
+            this.Append(new LogInfo(LogTypes.FatalError, string.Format("[{0}]\r\n{1}", methodName, Ex.ToString())));
         }
 
         public virtual void AppendFatal(string msg, System.Exception Ex)
@@ -325,8 +317,7 @@ namespace Braranex.SDK.Logging.Legacy
                 return;
             }
             string methodName = GetPreviousMethodName(MethodBase.GetCurrentMethod());
-            string str = string.Format("[{0}]\r\n{1}\r\n{2}", methodName, msg, Ex.ToString());
-            this.Append(new LogInfo(LogTypes.FatalError, str));
+            this.Append(new LogInfo(LogTypes.FatalError, string.Format("[{0}]\r\n{1}\r\n{2}", methodName, msg, Ex.ToString())));
         }
 
 
