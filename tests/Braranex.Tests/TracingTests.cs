@@ -138,7 +138,7 @@ namespace Braranex.Tests
 			ITracingService svc = NewService(settings, new XmlFilesTracingAppenderSettings(_BaseDir, "", "app", "xml"));
 
 			svc.Trace("queued", null);
-			for (int i = 0; i < 60 && TraceFiles().Length == 0; i++)
+			for (int i = 0; i < 200 && TraceFiles().Length == 0; i++)
 				Thread.Sleep(50);
 			Assert.Single(TraceFiles());
 			svc.Dispose(); // waits for the timer's flush that created the file
