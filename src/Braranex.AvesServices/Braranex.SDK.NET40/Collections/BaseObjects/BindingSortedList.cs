@@ -188,8 +188,7 @@ namespace Braranex.SDK.Collections
         public static IList CreateSortedBindingList(Type type)
         {
             Type classType = typeof (BindingSortedList<>);
-            object instance = Activator.CreateInstance(classType.MakeGenericType(new Type[] {type}));
-            return (IList)instance;
+            return (IList)Activator.CreateInstance(classType.MakeGenericType(new Type[] {type}));
         }
 
         public bool MultipleOrder

@@ -405,7 +405,7 @@ namespace Braranex.SDK.Collections
 
         private static bool IsCompatibleObject(object value)
         {
-            return value == null || value is object;
+            return true;
         }
         #endregion
 

@@ -90,7 +90,7 @@ namespace Braranex.SDK.Collections
 
                 var page = index / PageSize;
                 var offset = index % PageSize;
-                _pages[page][offset] = (T)value;
+                _pages[page][offset] = value;
             }
         }
 

@@ -40,7 +40,7 @@ namespace Braranex.SDK.Collections
 
         public override int GetHashCode()
         {
-            return Convert.ToInt32(hash);
+            return hash;
         }
     }
 }

@@ -149,9 +149,9 @@ namespace Braranex.SDK.Collections
 
         private void RaiseListChangedEvent(ListChangedEventArgs<T> e)
         {
-            var lstchg = ListChanged;
-            if (lstchg != null)
-                lstchg(this, e);
+            var handler = ListChanged;
+            if (handler != null)
+                handler(this, e);
         }
 
         #region IList Members
