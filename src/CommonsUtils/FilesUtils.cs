@@ -448,7 +448,7 @@ namespace Braranex.SDK.CommonsUtils
         {
             FileInfo s = new FileInfo(sourceFile);
             DirectoryInfo d = new DirectoryInfo(destinationDir);
-            FileInfo sD = new FileInfo(PathsUtils.CombineWinPath(destinationDir, s.Name));
+            FileInfo destinationFile = new FileInfo(PathsUtils.CombineWinPath(destinationDir, s.Name));
 
             // se il file sorgente non esiste restituisco false
             if (s.Exists == false) {
@@ -468,22 +468,22 @@ namespace Braranex.SDK.CommonsUtils
             }
 
             // se il file all'interno della directory di destinazione esiste ma non posso fare overwrite restituisco false
-            if (sD.Exists == true && overwrite == false) {
+            if (destinationFile.Exists == true && overwrite == false) {
                 return false;
             }
 
             // se il file di destinazione esiste e posso fare overwrite lo elimino
-            if (sD.Exists && overwrite)
+            if (destinationFile.Exists && overwrite)
             {
-                sD.Attributes = FileAttributes.Normal;
-                sD.Delete();
-                sD.Refresh();
+                destinationFile.Attributes = FileAttributes.Normal;
+                destinationFile.Delete();
+                destinationFile.Refresh();
             }
 
-            s.CopyTo(sD.FullName, overwrite);
+            s.CopyTo(destinationFile.FullName, overwrite);
 
             if (attribMask.IsEmpty() == false || resetAttribs) {
-                SetAttributes(sD.FullName, attribMask, resetAttribs);
+                SetAttributes(destinationFile.FullName, attribMask, resetAttribs);
             }
 
             return true;

@@ -116,22 +116,22 @@ namespace Braranex.SDK.CommonsUtils
                 // I primi 4 caratteri vengono spostati in coda al codice
                 // e la sequenza viene convertita in cifre
 
-                string ibanIndex = GetIbanControlCode(iban);
+                string ibanControlCode = GetIbanControlCode(iban);
 
                 // taglio la stringa di controllo in i segmenti di 6 caratteri
                 // e itero i segmenti secondo l'algoritmo del modulo 97
                 // per verificare l'esito sequenziale dell'algoritmo devo applicarlo
                 // ai segmenti in sequenza e progressivamente, usando come resto della parte
                 // fin lì digerita il valore numerico
-                while (ibanIndex.Length > 6)
+                while (ibanControlCode.Length > 6)
                 {
 
-                    int part = int.Parse(ibanIndex.Substring(0, 6)) % 97;
+                    int part = int.Parse(ibanControlCode.Substring(0, 6)) % 97;
 
-                    ibanIndex = part.ToString() + ibanIndex.Substring(6);
+                    ibanControlCode = part.ToString() + ibanControlCode.Substring(6);
 
                 }
-                int modulo = int.Parse(ibanIndex) % 97;
+                int modulo = int.Parse(ibanControlCode) % 97;
 
                 if (modulo != 1)
                 {
@@ -142,7 +142,7 @@ namespace Braranex.SDK.CommonsUtils
                 // se l'algoritmo è ok vuol dire che il codice dell'IBAN è valido
                 // lo restituisco, eventualmente posso riutilizzarlo in un secondo momento
 
-                controlCode = ibanIndex;
+                controlCode = ibanControlCode;
                 return true;
             }
             catch

@@ -20,9 +20,7 @@ namespace Braranex.SDK.CommonsUtils
 
             decimal step = (decimal)Math.Pow(10, precision);
             decimal tmp = decimal.Truncate(step * value);
-            decimal res = tmp / step;
-
-            return res;
+            return tmp / step;
         }
 
         /// <summary>

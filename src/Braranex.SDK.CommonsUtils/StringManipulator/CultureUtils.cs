@@ -410,25 +410,25 @@ namespace Braranex.SDK.CommonsUtils
             public static string ConvertLanguageName(string languageName, ISOLanguageNameFormats inputlanguageNameFormat, ISOLanguageNameFormats outputLanguageNameFormat)
             {
                 //Get the correct culture info 
-                var inputLangName = GetCulture(languageName, inputlanguageNameFormat);
+                var inputCulture = GetCulture(languageName, inputlanguageNameFormat);
 
-                if (inputLangName == null)
+                if (inputCulture == null)
                     return null;
 
                 switch (inputlanguageNameFormat)
                 {
                     case ISOLanguageNameFormats.ISO639_1:
-                        inputLangName = new CultureInfo(languageName);
+                        inputCulture = new CultureInfo(languageName);
                         break;
                     case ISOLanguageNameFormats.ISO639_2T:
-                        inputLangName = new CultureInfo(GetIsoLanguageNameFromIso6392TFormat(languageName));
+                        inputCulture = new CultureInfo(GetIsoLanguageNameFromIso6392TFormat(languageName));
                         break;
                     case ISOLanguageNameFormats.ISO639_2B:
-                        inputLangName = new CultureInfo(GetIsoLanguageNameFromIso6392BFormat(languageName));
+                        inputCulture = new CultureInfo(GetIsoLanguageNameFromIso6392BFormat(languageName));
                         break;
                 }
 
-                if (inputLangName == null)
+                if (inputCulture == null)
                     return null;
 
                 //Convert to output
@@ -436,13 +436,13 @@ namespace Braranex.SDK.CommonsUtils
                 switch (outputLanguageNameFormat)
                 {
                     case ISOLanguageNameFormats.ISO639_1:
-                        outputLanguageName = inputLangName.TwoLetterISOLanguageName;
+                        outputLanguageName = inputCulture.TwoLetterISOLanguageName;
                         break;
                     case ISOLanguageNameFormats.ISO639_2T:
-                        outputLanguageName = inputLangName.ThreeLetterISOLanguageName;
+                        outputLanguageName = inputCulture.ThreeLetterISOLanguageName;
                         break;
                     case ISOLanguageNameFormats.ISO639_2B:
-                        outputLanguageName = GetIsoLanguageNameFrom6391To6392B(inputLangName.TwoLetterISOLanguageName);
+                        outputLanguageName = GetIsoLanguageNameFrom6391To6392B(inputCulture.TwoLetterISOLanguageName);
                         break;
                 }
 
@@ -515,9 +515,7 @@ namespace Braranex.SDK.CommonsUtils
             if (culture == null)
                 return null;
 
-            string res = LanguageNamesCache.ConvertLanguageName(culture.TwoLetterISOLanguageName, ISOLanguageNameFormats.ISO639_1, outputLanguageNameFormat);
-
-            return res;
+            return LanguageNamesCache.ConvertLanguageName(culture.TwoLetterISOLanguageName, ISOLanguageNameFormats.ISO639_1, outputLanguageNameFormat);
         }
 
         /// <summary>
@@ -531,8 +529,7 @@ namespace Braranex.SDK.CommonsUtils
             if (languageName.IsEmpty())
                 throw new System.ArgumentException("languageName parameter cannot be null or empty");
 
-            var res = LanguageNamesCache.GetCulture(languageName, inputNameFormat);
-            return res;
+            return LanguageNamesCache.GetCulture(languageName, inputNameFormat);
         }
 
     }

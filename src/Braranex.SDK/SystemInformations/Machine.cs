@@ -18,9 +18,9 @@ namespace Braranex.SDK.SystemInformations
 
             string mac = string.Empty;
 
-            foreach (NetworkInterface ff in adaps){
+            foreach (NetworkInterface adapter in adaps){
                 if (mac == string.Empty)
-                    mac = ff.GetPhysicalAddress().ToString();
+                    mac = adapter.GetPhysicalAddress().ToString();
             }
 
             return mac;

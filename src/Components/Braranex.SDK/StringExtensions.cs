@@ -131,16 +131,16 @@ namespace Braranex.SDK
                     builder.Append(v.Substring(startIndex));
                     break;
                 }
-                int num3 = compareInfo.IndexOf(v, oldValue, startIndex, compareOptions);
-                if (num3 < 0)
+                int index = compareInfo.IndexOf(v, oldValue, startIndex, compareOptions);
+                if (index < 0)
                 {
                     builder.Append(v.Substring(startIndex));
                     break;
                 }
-                builder.Append(v.Substring(startIndex, num3 - startIndex));
+                builder.Append(v.Substring(startIndex, index - startIndex));
                 builder.Append(newValue);
                 count--;
-                startIndex = num3 + oldValueLength;
+                startIndex = index + oldValueLength;
             }
             return builder.ToString();
         }
@@ -197,15 +197,15 @@ namespace Braranex.SDK
             {
                 return v;
             }
-            string sortedString = v;
+            string result = v;
             foreach (var item in oldValues)
             {
                 if (item != null && item.Length != 0)
                 {
-                    sortedString = Replace(sortedString, item, newValue, ignoreCase);
+                    result = Replace(result, item, newValue, ignoreCase);
                 }
             }
-            return sortedString;
+            return result;
         }
         /// <summary>
         /// Restituisce la porzione di stringa compresa trae gli indici indicati (compresi)
@@ -345,7 +345,7 @@ namespace Braranex.SDK
             {
                 return substringCollection.ToArray();
             }
-            double charsCountOnStr = (double)v.Length / (double)charsCount; ;
+            double charsCountOnStr = (double)v.Length / (double)charsCount;
             if (charsCountOnStr > Math.Truncate(charsCountOnStr))
             {
                 charsCountOnStr = Math.Truncate(charsCountOnStr) + 1;
@@ -377,7 +377,7 @@ namespace Braranex.SDK
             {
                 return new string[0];
             }
-            return v.Replace("\r", string.Empty).Split((char)'\x0A');
+            return v.Replace("\r", string.Empty).Split('\x0A');
         }
       
         #region TrimEnd,TrimStart,Trim
@@ -433,9 +433,7 @@ namespace Braranex.SDK
                 return v;
             }
 
-            string result = TrimEnd(TrimStart(v, trimString, comparisonType), trimString, comparisonType);
-
-            return result;
+            return TrimEnd(TrimStart(v, trimString, comparisonType), trimString, comparisonType);
         }
         #endregion
         #region IsEqual

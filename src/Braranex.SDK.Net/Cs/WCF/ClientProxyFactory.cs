@@ -34,9 +34,7 @@ namespace Braranex.SDK.Net.WCF
                 factory.Credentials.UserName.Password = proxy.Credentials.Password;
             }
 
-            SERVICE_CONTRACT channel = factory.CreateChannel();
-
-            return channel;
+            return factory.CreateChannel();
         }
 
         public static SERVICE_CONTRACT CreateNewWebHttpClient<SERVICE_CONTRACT>(string serviceUri, WebHttpBinding binding, ProxySettings proxy)
@@ -44,7 +42,7 @@ namespace Braranex.SDK.Net.WCF
             if (serviceUri.IsEmpty())
                 throw new ArgumentNullException("The serviceUri 'settings' cannot be null or empty");
 
-            if ((object)binding == null)
+            if (binding == null)
                 throw new ArgumentNullException("The binding 'settings' cannot be null");
 
             if (proxy != null)
@@ -66,9 +64,7 @@ namespace Braranex.SDK.Net.WCF
                 factory.Credentials.UserName.Password = proxy.Credentials.Password;
             }
 
-            SERVICE_CONTRACT channel = factory.CreateChannel();
-
-            return channel;
+            return factory.CreateChannel();
         }
 
 
@@ -90,9 +86,7 @@ namespace Braranex.SDK.Net.WCF
                 factory.Credentials.UserName.Password = credentials.Password;
             }
 
-            SERVICE_CONTRACT channel = factory.CreateChannel();
-
-            return channel;
+            return factory.CreateChannel();
         }
 
         #endregion

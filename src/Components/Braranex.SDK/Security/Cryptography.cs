@@ -14,15 +14,15 @@ namespace Braranex.SDK.Security
     {
         private static byte[] ObjectToByteArray(Object objectToSerialize)
         {
-            MemoryStream fsSem = new MemoryStream();
+            MemoryStream memoryStream = new MemoryStream();
             BinaryFormatter bf = new BinaryFormatter();
             try
             {
                 lock (locker)
                 {
-                    bf.Serialize(fsSem, objectToSerialize);
+                    bf.Serialize(memoryStream, objectToSerialize);
                 }
-                return fsSem.ToArray();
+                return memoryStream.ToArray();
             }
             catch (System.Runtime.Serialization.SerializationException ex)
             {
@@ -30,7 +30,7 @@ namespace Braranex.SDK.Security
             }
             finally
             {
-                fsSem.Close();
+                memoryStream.Close();
             }
         }
 
@@ -73,7 +73,7 @@ namespace Braranex.SDK.Security
         private static readonly object locker = new object();
 
 
-        private static readonly byte[] encryptionKeyBytes = new byte[16]{
+        private static readonly byte[] initializationVector = new byte[16]{
             0x00,
             0x00,
             0x00,
@@ -103,7 +103,7 @@ namespace Braranex.SDK.Security
         {
 
             //Traditional, simple encrypt operation :)
-            byte[] IV = encryptionKeyBytes;
+            byte[] IV = initializationVector;
             byte[] key = Encoding.UTF8.GetBytes(encryptionKey.ToCharArray());
             byte[] valueToEncrypt = Encoding.UTF8.GetBytes(source.ToCharArray());
 
@@ -160,7 +160,7 @@ namespace Braranex.SDK.Security
         public static string DecryptString(string source, string decryptionKey)
         {
 
-            byte[] IV = encryptionKeyBytes;
+            byte[] IV = initializationVector;
             byte[] key = Encoding.UTF8.GetBytes(decryptionKey.ToCharArray());
             byte[] valueToDecrypt = Convert.FromBase64String(source);
 

@@ -50,7 +50,7 @@ namespace Braranex.SDK.Net.WCF
 
         public IEnumerator<EndpointsCollection.EndPointSettings> GetEnumerator()
         {
-            return (IEnumerator<EndpointsCollection.EndPointSettings>)interalDictionary.Values.GetEnumerator();
+            return interalDictionary.Values.GetEnumerator();
         }
 
         #endregion
@@ -59,7 +59,7 @@ namespace Braranex.SDK.Net.WCF
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return (System.Collections.IEnumerator)interalDictionary.Values.GetEnumerator();
+            return interalDictionary.Values.GetEnumerator();
         }
 
         #endregion

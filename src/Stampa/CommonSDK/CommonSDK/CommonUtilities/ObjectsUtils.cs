@@ -553,8 +553,7 @@ namespace Braranex.SDK.CommonsUtils
 					using (XmlTextReader tr = new XmlTextReader(sr))
 					{
 						tr.XmlResolver = null;
-						object returnValue = serializer.Deserialize(tr);
-						return returnValue;
+						return serializer.Deserialize(tr);
 					}
 				}
 			}
@@ -579,8 +578,7 @@ namespace Braranex.SDK.CommonsUtils
 					using (XmlTextReader tr = new XmlTextReader(sr))
 					{
 						tr.XmlResolver = null;
-						T returnValue = (T)serializer.Deserialize(tr);
-						return returnValue;
+						return (T)serializer.Deserialize(tr);
 					}
 				}
 			}
@@ -601,7 +599,7 @@ namespace Braranex.SDK.CommonsUtils
 			T loadedObject = GetInstanceFromXML<T>(xml);
 			if (objectToLoad != null)
 			{
-				CopyMembersOld((object)loadedObject, (object)objectToLoad, typeof(T), true, false);
+				CopyMembersOld(loadedObject, objectToLoad, typeof(T), true, false);
 			}
 		}
 	}

@@ -230,7 +230,7 @@ namespace Braranex.SDK.CommonsUtils
 				}
 				else
 				{
-					formattedvalue = string.Format("0.0");
+					formattedvalue = "0.0";
 				}
 			}
 
@@ -250,7 +250,7 @@ namespace Braranex.SDK.CommonsUtils
 
 					//unendo le stringhe ottenute con un separatore si ottiene la parte intera con i separatori delle migliaia
 					//inverte di nuovo la stringa per restituirla all'ordine corretto
-					arr[0] = string.Join(ThousandSeparator.ToString(), groupedchars).ReverseChars();
+					arr[0] = string.Join(ThousandSeparator, groupedchars).ReverseChars();
 
 					//se la stringa e' piu' lunga della lunghezza della parte intera la tronca a sinistra
 					int val = s.Length + (groupedchars.Length - 1);

@@ -22,7 +22,7 @@ namespace Braranex.SDK.Security.Hashing
 			int currentIndex = 0;
 			while (length >= 4)
 			{
-				uint k = (uint)((uint)data[currentIndex++] | (uint)data[currentIndex++] << 8 | (uint)data[currentIndex++] << 16 | (uint)data[currentIndex++] << r);
+				uint k = (uint)data[currentIndex++] | (uint)data[currentIndex++] << 8 | (uint)data[currentIndex++] << 16 | (uint)data[currentIndex++] << r;
 				k *= m;
 				k ^= k >> r;
 				k *= m;

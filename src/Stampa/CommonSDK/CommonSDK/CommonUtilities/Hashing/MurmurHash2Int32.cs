@@ -14,7 +14,7 @@ namespace Braranex.SDK.Security.Hashing
 			public byte[] Bytes;
 
 			[FieldOffset(0)]
-			public int[] UInts;
+			public int[] Ints;
 		}
 
 		const int m = 0x5bd1e995;
@@ -35,7 +35,7 @@ namespace Braranex.SDK.Security.Hashing
 
 			BytetoInt32Converter converter = new BytetoInt32Converter();
 			converter.Bytes = data;
-			int[] t = converter.UInts;
+			int[] t = converter.Ints;
 
 			while (length >= 4)
 			{
